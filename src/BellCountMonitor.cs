@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class BellCountMonitor : MonoBehaviour
+{
+    protected void Start()
+    {
+        var lebelMonitor = gameObject.transform.FindChild("bellLabel").GetComponent<LabelMonitor>();
+        lebelMonitor.OnMonitorText += (() => LoadDataBase<UserData>.Instance.status.bell.ToString());
+        
+        var goldBellMonitor = gameObject.transform.FindChild("goldBellLabel").GetComponent<LabelMonitor>();
+        goldBellMonitor.OnMonitorText += (() => LoadDataBase<UserData>.Instance.status.goldBell.ToString());
+    }
+}

@@ -1,0 +1,76 @@
+using Master;
+using System;
+using System.Linq;
+using UnityEngine;
+
+public class CompleteDialog : MonoBehaviour
+{
+	public GameObject tutorialPrefab;
+
+	public event Action OnYesClickEvent;
+
+	public static CompleteDialog PopupCompleteDialog(GameObject dialogPrefab, ShopDB.DATA_SHOP shopData)
+	{
+		GameObject gameObject = UnityEngine.Object.Instantiate(dialogPrefab) as GameObject;
+		CompleteDialog dialog = gameObject.GetComponent<CompleteDialog>();
+		string str = shopData.item_name + "\n購入したにゃ";
+		dialog.transform.FindChild("messageLabel").GetComponent<UILabel>().text = str;
+		int num = shopData.item_id;
+		if (shopData.item_type == 2)
+		{
+			num = Mathf.Min(4, num);
+		}
+		UI2DSprite iconSprite = dialog.transform.FindDeepChild("icon").GetComponent<UI2DSprite>();
+		Util.getRewardSprite(delegate(Sprite loadSprite)
+		{
+			iconSprite.nextSprite = loadSprite;
+		}, shopData.item_type, num, "s");
+		bool flag = CompleteDialog.ShowItemCount(shopData);
+		dialog.transform.FindDeepChild("countBG").gameObject.SetActive(flag);
+		if (flag)
+		{
+			string text = "×" + LoadDataBase<UserData>.Instance.status.GetHasCount(shopData.item_type, shopData.item_id);
+			dialog.transform.FindDeepChild("countLabel").GetComponent<UILabel>().text = text;
+		}
+		SimpleButton component = dialog.transform.FindDeepChild("buttonYes").GetComponent<SimpleButton>();
+		component.onClickEvent.AddListener(delegate
+		{
+			if (dialog.OnYesClickEvent != null)
+			{
+				dialog.OnYesClickEvent();
+			}
+			if (Tutorial.getEnable(TutorialState.BUY_ACCESSORY_FINISH))
+			{
+				Tutorial.Instantiate(dialog.tutorialPrefab, TutorialState.BUY_ACCESSORY_FINISH, delegate
+				{
+					PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(TutorialState.MENU_TO_BUY_ACCESSORY), 1);
+					PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(TutorialState.SELECT_BUY_ACCESSORY), 1);
+					PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(TutorialState.BUY_COMFIRM_ACCESSORY), 1);
+					PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(TutorialState.BUY_ACCESSORY_FINISH), 1);
+				}, TutorialCtrlState.TUTORIAL_SHOT, null, true);
+			}
+			else if (!Tutorial.getEnable(TutorialState.DRESSUP_START) && Tutorial.getEnable(TutorialState.BUY_DRESS_FINISH))
+			{
+				Tutorial.Instantiate(dialog.tutorialPrefab, TutorialState.BUY_DRESS_FINISH, delegate
+				{
+					PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(TutorialState.MENU_TO_BUY_DRESS), 1);
+					PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(TutorialState.SELECT_BUY_DRESS), 1);
+					PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(TutorialState.BUY_COMFIRM_DRESS), 1);
+					PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(TutorialState.BUY_DRESS_FINISH), 1);
+				}, TutorialCtrlState.TUTORIAL_SHOT, null, true);
+			}
+		});
+		return dialog;
+	}
+
+	private static bool ShowItemCount(ShopDB.DATA_SHOP shopData)
+	{
+		int[] source = new int[]
+		{
+			1,
+			2,
+			3
+		};
+		return source.Any((int i) => i == shopData.item_type) || (shopData.item_type == 4 && shopData.item_id != 1);
+	}
+}

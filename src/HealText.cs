@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class HealText : MonoBehaviour {
+	public GameObject labelPrefab;
+	string _healVal;
+
+	public void setHealVal(string healVal) {
+		this._healVal = healVal;
+	}
+
+	static public GameObject Instantiate(GameObject prefab, Vector3 pos, string healVal) {
+		GameObject obj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+		HealText objComp = obj.transform.gameObject.GetComponent<HealText>();
+		objComp.setHealVal (healVal);
+		return obj;
+	}
+
+	void Start() {
+		UILabel val = labelPrefab.transform.FindChild("Label").GetComponent<UILabel>();
+		val.text = "+" + _healVal;
+
+		GameObject panelObj = GameObject.Find("Panel");
+		Vector3 panelPos = panelObj.transform.InverseTransformPoint(transform.position);
+		GameObject labelObj = Instantiate(labelPrefab) as GameObject;
+		labelObj.transform.parent = panelObj.transform;
+		labelObj.transform.localPosition = new Vector3(panelPos.x, panelPos.y, 0);
+		Destroy (gameObject);
+	}
+
+	void Update () {
+	}
+}

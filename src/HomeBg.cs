@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class HomeBg : MonoBehaviour {
+	SpriteRenderer sRenderer;
+	
+	void Awake() {
+		sRenderer = GetComponent<SpriteRenderer>();
+		TaskAsset task = new TaskAsset();
+		task.add(new VoidCallback(delegate {
+			Util.getHomeBgSprite(LoadDataBase<HomeData>.Instance.backGroundData.BgSpriteId, (obj) => {
+				sRenderer.sprite = obj;
+				task.delete();
+            });
+        }));
+        task.exec();
+	}
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// 設置中のアクセサリ情報
+/// </summary>
+public class PutAccessoryData : DB_DATA_ACCESSORY
+{
+
+    /// <summary>
+    /// 場所ID
+    /// </summary>
+    public int placeId = new int();
+
+    public PutAccessoryData(object obj) : base(obj)
+    {
+        //設置中アクセサリ
+        Dictionary<string, object> i = (Dictionary<string, object>)obj;
+        placeId = toInt(i["place_id"]);
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class PutFoodData : DATABASE {
+	/// <summary>
+	/// 場所ID
+	/// </summary>
+	public int placeId = new int();
+
+	/// <summary>
+	/// 食べ物ID
+	/// </summary>
+	public int itemId = new int();
+
+	/// <summary>
+	/// 食べ物の名前
+	/// </summary>
+	public string itemName;
+
+	/// <summary>
+	/// 現在の個数
+	/// </summary>
+	public int foodAmount = new int();
+
+	/// <summary>
+	/// 最大個数
+	/// </summary>
+	public int foodMaxAmount = int.MaxValue;
+
+	public PutFoodData () {
+	}
+
+    public float foodRate { get { return Mathf.Clamp01((float)foodAmount / (float)foodMaxAmount); } }
+
+	public PutFoodData( object obj ) {
+		System.Collections.Generic.Dictionary<string,object> i = (System.Collections.Generic.Dictionary<string,object>)obj;
+		placeId		= toInt( i["place_id"] );
+		itemId		= toInt( i["item_id"] );
+		itemName	= toString( i["item_name"] );
+		foodAmount	= toInt( i["food_amount"] );
+		foodMaxAmount = toInt( i["food_max_amount"] );
+	}
+}
