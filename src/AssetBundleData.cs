@@ -12,21 +12,21 @@ public class AssetBundleData {
         get {
             switch ( assetType ) {
                 case LoadAssetBundle.AssetBundleType.ASSETBUNDLE_SPRITE:
-                    return Helper.Environment.OTHER_BUNDLE_VERSION;
+                    return Environment.OTHER_BUNDLE_VERSION;
                 case LoadAssetBundle.AssetBundleType.ASSETBUNDLE_ACCESSORY_PACK:
-                    return Helper.Environment.ACCESSORY_BUNDLE_VERSION;
+                    return Environment.ACCESSORY_BUNDLE_VERSION;
             case LoadAssetBundle.AssetBundleType.ASSETBUNDLE_VER1_VOICE:
-                    return Helper.Environment.VOICE_BUNDLE_VERSION;
+                    return Environment.VOICE_BUNDLE_VERSION;
             case LoadAssetBundle.AssetBundleType.ASSETBUNDLE_VER2_VOICE:
-                return Helper.Environment.VOICE2_BUNDLE_VERSION;
+                return Environment.VOICE2_BUNDLE_VERSION;
             case LoadAssetBundle.AssetBundleType.ASSETBUNDLE_VER3_VOICE:
-                return Helper.Environment.VOICE3_BUNDLE_VERSION;
+                return Environment.VOICE3_BUNDLE_VERSION;
             case LoadAssetBundle.AssetBundleType.ASSETBUNDLE_VER1_CAT:
-                    return Helper.Environment.CHARA_BUNDLE_VERSION;
+                    return Environment.CHARA_BUNDLE_VERSION;
                 case LoadAssetBundle.AssetBundleType.ASSETBUNDLE_VER2_CAT:
-                    return Helper.Environment.CHARA2_BUNDLE_VERSION;
+                    return Environment.CHARA2_BUNDLE_VERSION;
                 case LoadAssetBundle.AssetBundleType.ASSETBUNDLE_VER3_CAT:
-                    return Helper.Environment.CHARA3_BUNDLE_VERSION;
+                    return Environment.CHARA3_BUNDLE_VERSION;
                 
                 //同じバージョンでやるもの
                 case LoadAssetBundle.AssetBundleType.ASSETBUNDLE_ACCESSORY:

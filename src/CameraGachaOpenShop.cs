@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sfs2X.Entities.Data;
 
 public class CameraGachaOpenShop : MonoBehaviour
 {

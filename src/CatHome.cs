@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Consts;
 using System.Collections.Generic;
 
 public class CatHome : MonoBehaviour {

@@ -1,4 +1,3 @@
-using Master;
 using System;
 using System.Linq;
 using UnityEngine;

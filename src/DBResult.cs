@@ -163,7 +163,7 @@ public class DBResult : IEnumerable {
 		byte[] decrypted = new byte[message.Length];
 		MemoryStream ms = new MemoryStream(message);
 		CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Read);
-		cs.Read(decrypted, 0, decrypted.Length);
+		cs.ReadAtLeast(decrypted, decrypted.Length, false);
 
 		return decrypted;
 	}

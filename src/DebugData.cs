@@ -18,6 +18,6 @@ public class DebugData : LoadDataBase<DebugData> {
 			var cat_name = resultHash.getValue("cat_name", default(string));
 
 			Debug.Log(cat_name);
-		}, register:true);
+		});
 	}
 }

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Util = Helper.Util;
 using System;
 
 public class DressUpData : LoadDataBase<DressUpData> {

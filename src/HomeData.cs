@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-using Util = Helper.Util;
 using System.Linq;
 
 /// <summary>

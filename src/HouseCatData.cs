@@ -41,7 +41,7 @@ public class HouseCatData : LoadDataBase<HouseCatData>
             
             houseCatData    = (List<object>)resultHash["UserHouseCatData"];
             resultCallBack.Invoke( success, isConfirm, message );
-        }, register:true);
+        });
     }
     
     /// <summary>
@@ -65,7 +65,7 @@ public class HouseCatData : LoadDataBase<HouseCatData>
 
             houseCatData = (List<object>)resultHash["UserHouseCatData"];
             resultCallBack.Invoke( success, message );
-        }, register:true);
+        });
     }
     
 }

@@ -6,7 +6,8 @@ public class LiliyaAnnounceDialog : MonoBehaviour
     public enum LiliyaPose
     {
         Sad,
-        Goro
+        Goro,
+        Happy
     }
 
     public Sprite[] liliyaSprites;

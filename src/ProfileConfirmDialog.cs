@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using P31RestKit; //Dictionary拡張用
 
 public class ProfileConfirmDialog : MonoBehaviour {
 	public event Action OnAgreeEvent;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using UnityEngine;
-using P31RestKit; //Dictionary拡張用
 
 public class ProfileMain : MonoBehaviour {
 	private const int DEFAULT_BIRTH_YEAR = 1996;

@@ -1,4 +1,3 @@
-using CyneliaNetAPI;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -467,7 +467,7 @@ public class Util
 		_enableColiderName = enableColiderName_;
 	}
 
-	public static bool shotTest(Camera camera, Collider collider, int layerMask=0)
+	public static bool shotTest(Camera camera = null, Collider collider = null, int layerMask=0)
 	{
 		if(!Util.hitEnable) {
 			if(collider == null) {
@@ -620,7 +620,7 @@ public class Util
 	}
 
 
-	public static bool swipeTest(Camera camera, Collider collider, int layerMask=0)
+	public static bool swipeTest(Camera camera = null, Collider collider = null, int layerMask=0)
 	{
 		if(!Util.hitEnable) {
 			if(collider == null) {

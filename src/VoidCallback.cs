@@ -1,0 +1,2 @@
+// 引数・戻り値なしのコールバック
+public delegate void VoidCallback();
