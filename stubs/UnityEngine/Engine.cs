@@ -12,6 +12,9 @@ namespace UnityEngine
 	{
 		// builds scene NAME's objects; their Awake/OnEnable come after it returns, as after loading a scene file
 		public static Action<string> SceneBuilder;
+		// the host's rules for bare objects: fill a component's references when it is added, wire an instance before its Awake
+		public static Action<Component> BareComponentAdded;
+		public static Action<MonoBehaviour> BareAwake;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -85,7 +88,12 @@ namespace UnityEngine
 			foreach (var c in go.components.ToArray())
 			{
 				if (only != null && c != only || !(c is MonoBehaviour mb) || mb.destroyed) continue;
-				if (!mb.awoken && building == 0 && go.activeInHierarchy) { mb.awoken = true; Call(mb, "Awake", null, true); }
+				if (!mb.awoken && building == 0 && go.activeInHierarchy)
+				{
+					mb.awoken = true;
+					if (go.bare) BareAwake?.Invoke(mb);
+					Call(mb, "Awake", null, true);
+				}
 				bool on = mb.awoken && mb.isEnabled && go.activeInHierarchy && !mb.destroyed;
 				if (on == mb.enableSent) continue;
 				mb.enableSent = on;

@@ -50,6 +50,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			Deserialized(c);
 			Attach(c);
+			if (bare) Engine.BareComponentAdded?.Invoke(c);
 			Engine.Refresh(this, c);
 			return c;
 		}
@@ -81,6 +82,8 @@ namespace UnityEngine
 		// on a bare object a missing concrete component is added
 		internal Component Grow(Type type) =>
 			bare && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? AddComponent(type) : null;
+
+		public T[] GetComponents<T>() => components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray();
 
 		public T GetComponentInChildren<T>() => (T)(object)InChildren(typeof(T), false, null) ?? (T)(object)Grow(typeof(T));
 
