@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scenes {
+public static partial class Scenes {
 	static readonly Assembly game = typeof(SceneBase).Assembly;
 	// prefab templates: kept out of the scene under an inactive root, as assets are
 	static GameObject prefabs;
@@ -32,6 +32,25 @@ public static class Scenes {
 		{ typeof(LiliyaAnnounceDialog), c => ((LiliyaAnnounceDialog)c).liliyaSprites = Sprites("liliya", 3) },
 		{ typeof(NowLoading), c => c.transform.Find("fade").gameObject.AddComponent<Animation>() },
 	};
+
+	// each area's entries (Scenes.NAME.cs) are added here
+	static partial void HomeTables();
+	static partial void CameraTables();
+	static partial void CollectionTables();
+	static partial void ShopTables();
+	static partial void CodeTables();
+	static partial void PhotoTables();
+	static partial void TutorialTables();
+
+	static Scenes() {
+		HomeTables();
+		CameraTables();
+		CollectionTables();
+		ShopTables();
+		CodeTables();
+		PhotoTables();
+		TutorialTables();
+	}
 
 	public static void Install() {
 		Engine.SceneBuilder = Build;
