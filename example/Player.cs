@@ -35,6 +35,10 @@ public static class Player {
 			var path = PathOf(go.transform).Replace("(Clone)", "");
 			if (path == name || path.EndsWith("/" + name) || go.GetComponents<MonoBehaviour>().Any(c => c.GetType().Name == name)) found = go;
 		}
+		// else the button nearest to a label reading NAME (a list item's name)
+		foreach (var label in found == null ? UnityEngine.Object.FindObjectsOfType<UILabel>() : new UILabel[0])
+			for (var t = label.text == name ? label.transform : null; t != null && found == null; t = t.parent)
+				found = t.GetComponentsInChildren<ButtonBase>().FirstOrDefault()?.gameObject;
 		if (found == null) Console.WriteLine("no active object " + name);
 		return found;
 	}
@@ -45,10 +49,24 @@ public static class Player {
 		MonoBehaviour dialog = null;
 		for (var t = go.transform; t != null && dialog == null; t = t.parent)
 			dialog = t.gameObject.GetComponents<MonoBehaviour>().FirstOrDefault(c => closedByButtons.Contains(c.GetType()));
-		go.SendMessage("OnPress", true);
-		go.SendMessage("OnPress", false);
-		go.SendMessage("OnClick");
+		// a tutorial step waits for a real touch on its target's collider (Util.shotTest's raycast names it), and a
+		// collider with no script of its own is hit-tested by the scene's code (a Live2D model's head)
+		var step = Util.enableColiderName;
+		if ((step != string.Empty && go.name.Contains(step) || go.GetComponents<MonoBehaviour>().Length == 0) && go.GetComponents<BoxCollider>().Length > 0) Touch(go);
+		else {
+			go.SendMessage("OnPress", true);
+			go.SendMessage("OnPress", false);
+			go.SendMessage("OnClick");
+		}
 		if (dialog != null) UnityEngine.Object.Destroy(dialog.gameObject);
+		Wait(1);
+	}
+
+	static void Touch(GameObject go) {
+		var at = (PathOf(go.transform).StartsWith("Panel/") ? SceneBase.NGUICamera : Camera.main).WorldToScreenPoint(go.transform.position);
+		Input.SetTouches(new Vector2(at.x, at.y));
+		Wait(1);
+		Input.SetTouches();
 		Wait(1);
 	}
 
@@ -78,6 +96,8 @@ public static class Player {
 			var label = go.GetComponents<UILabel>().FirstOrDefault();
 			text.Append(PathOf(go.transform)).Append(" [").Append(string.Join(",", parts)).Append(']');
 			if (label != null && !string.IsNullOrEmpty(label.text)) text.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+			var sprite = go.GetComponents<SpriteRenderer>().FirstOrDefault()?.sprite ?? go.GetComponents<UI2DSprite>().FirstOrDefault()?.sprite2D;
+			if (sprite != null) text.Append(" <").Append(sprite.texture != null ? sprite.texture.name : sprite.name).Append('>');
 			text.Append('\n');
 		}
 		return text.ToString();

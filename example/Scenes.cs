@@ -65,7 +65,7 @@ public static partial class Scenes {
 	}
 
 	static void Button(GameObject parent, string name, UnityEngine.Events.UnityAction onClick) {
-		Bare(name, parent.transform).AddComponent<SimpleButton>().onClickEvent.AddListener(onClick);
+		Bare(name, parent.transform).AddComponent<SimpleButton>().onClickEvent.AddPersistentListener(onClick);
 	}
 
 	static Sprite[] Sprites(string name, int count) {
@@ -79,7 +79,7 @@ public static partial class Scenes {
 		var name = scene + "Main";
 		var main = game.GetType(name) ?? game.GetType(char.ToUpper(name[0]) + name.Substring(1));
 		var root = Bare(name);
-		root.AddComponent(main);
+		if (main != null) root.AddComponent(main); // a scene whose code is not in the project (album)
 		if (typeof(SceneBase).IsAssignableFrom(main)) root.AddComponent<DBAccessor>();
 		if (contents.TryGetValue(scene, out var types))
 			foreach (var type in types) Bare(type.Name, root.transform).AddComponent(type);

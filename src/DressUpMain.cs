@@ -39,7 +39,7 @@ public class DressUpMain : SceneBase
 				GameObject obj = SimpleModel.Instantiate(L2DModelPrefab, catStatus,
 				                                         LoadDataBase<DressUpData>.Instance.dressID,
 				                                         LoadDataBase<DressUpData>.Instance.texNum,
-				                                         LoadDataBase<DressUpData>.Instance.sizeType
+				                                         LoadDataBase<DressUpData>.Instance.sizeType, true
 				                                         );
 				SimpleModel script = obj.transform.FindChild( "Live2DModel" ).GetComponent<SimpleModel> ();
 				script.setLoveStatus( catStatus.loveLv, catStatus.loveExpNow, catStatus.loveExpMax );

@@ -17,6 +17,7 @@ public class HomeMain : SceneBase {
 	public GameObject nadePointPrefab;
 	public GameObject cursorPrefab;				//単一撮影でねこを選ぶカーソル
 	public BackGroundSlider backGroundSlider;	//部屋(ねこ・置き場はこの下)
+	public GameObject tutorialPrefab;
 
 	//ご飯を置く場所のサイズタイプ
 	const int FOOD_SIZE_TYPE = 3;
@@ -79,6 +80,7 @@ public class HomeMain : SceneBase {
 										objCat.getValue<int>("cat_love_exp_max"), objCat.getValue<int>("house_cat_love_lv"));
 			sts.setPos(new Vector3(sts.pos_x, sts.pos_y));
 			GameObject catObj = CatHome.Instantiate(catHomePrefab, sts);
+			catObj.name = sts.name;
 			catObj.transform.parent = room;
 			CatHome cat = catObj.transform.FindChild("picParent").GetComponent<CatHome>();
 			cat.OnCatSelectEvent += (catID) => openShortCutMenu(cat);
@@ -89,6 +91,28 @@ public class HomeMain : SceneBase {
 		if (homeData.isOnceDaily && homeData.loginVoiceID != 0) {
 			UtilSound.playVoiceByID(homeData.loginVoiceID, homeData.loginVoiceCharaID, false);
 		}
+		startTutorial();
+	}
+
+	//初回チュートリアルのホームの段階. 買い物・きせかえの段階はそのダイアログが出す
+	static readonly TutorialState[] homeTutorial = {
+		TutorialState.TUTORIAL_START, TutorialState.FOOD_START, TutorialState.MENU_TO_PUT_FOOD, TutorialState.SELECT_FOOD,
+		TutorialState.PUT_FOOD, TutorialState.PUT_FOOD_FINISH, TutorialState.MENU_TO_BUY_ACCESSORY,
+		TutorialState.MENU_TO_PUT_ACCESSORY, TutorialState.SELECT_PUT_ACCESSORY, TutorialState.PUT_ACCESSORY, TutorialState.CAME_CAT,
+		TutorialState.NADE_START, TutorialState.DRESSUP_START, TutorialState.MENU_TO_BUY_DRESS,
+		TutorialState.MENU_TO_DRESSUP, TutorialState.SELECT_DRESSUP_CAT, TutorialState.HOMECAT_START, TutorialState.HOMECAT_SELECT_BUTTON,
+	};
+
+	//次のホームの段階を出し, 終わったらPlayerPrefsに残して次へ
+	void startTutorial() {
+		TutorialState state = homeTutorial.FirstOrDefault(s => Tutorial.getEnable(s));
+		if (state == TutorialState.NONE || state != TutorialState.TUTORIAL_START && !Tutorial.getState(state - 1)) {
+			return;
+		}
+		Tutorial.Instantiate(tutorialPrefab, state, () => {
+			PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(state), 1);
+			startTutorial();
+		}, state == TutorialState.NADE_START ? TutorialCtrlState.TUTORIAL_SWIPE : TutorialCtrlState.TUTORIAL_SHOT);
 	}
 
 	//ねこを選んだらショートカットメニュー(詳細・着せ替え・家ネコ)

@@ -110,7 +110,7 @@ public class ShootModeManager : MonoBehaviour {
 		int height = (int) ((width / 3f) * 2f);
 
 		//カメラの大きさを変更させます
-		controller.shootRenderCamera.orthographicSize=(height/ Camera.main.pixelHeight) * Camera.main.orthographicSize;
+		controller.shootRenderCamera.orthographicSize=(height/ (float)Camera.main.pixelHeight) * Camera.main.orthographicSize;
 
 		//カメラの大きさに合わせたレンダーテクスチャを生成させます
 		controller.InitSnapSize(width, height);

@@ -18,7 +18,7 @@ public class ShopMain : SceneBase
 	const int PAYMENT_TYPE_BILLING = 1;
 
 	//チュートリアルが探す商品名("ShopScrollAccessory001"など). item_type順
-	static readonly string[] ITEM_TYPE_NAME = { "", "Bell", "GoldBell", "Can", "Item", "Room", "Accessory", "Dress", "Bg", "HouseCat", "Cat" };
+	static readonly string[] ITEM_TYPE_NAME = { "", "Bell", "GoldBell", "Can", "Item", "Room", "Accessory", "Dress", "HouseCat", "Cat", "Fish" };
 
 	// Editorでの設定項目
 	public ShopItemWindow itemWindow;		//タブ(tab0～2)と, その切り替えボタン(buttonTab0～2)

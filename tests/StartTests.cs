@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -67,15 +66,8 @@ public class StartTests {
 	[Fact]
 	public void ReturningPlayerGoesFromStartThroughTheShopToHome() {
 		using (var run = new GameRun()) {
-			Player.Wait(2);
-			bool created = false;
-			SceneBase.dbAccessor.loadStart("userCreate", "Index", new Hashtable { { "uniqueID", SceneBase.UUID }, { "name", "くろ" }, { "birthday", "1996-05-01" } }, res => created = true);
-			Assert.True(GameRun.WaitUntil(() => created));
-
-			run.Restart();
-			Player.Wait(60);
-			Player.Tap("ButtonStart");
-			Assert.True(GameRun.WaitUntil(() => Application.loadedLevelName == "home" && Player.Find("HomeMain") != null));
+			GameRun.CreatePlayer("くろ");
+			run.StartAgain();
 			Assert.Null(Player.Find("StartMain"));
 			Assert.NotEmpty(LoadDataBase<ShopData>.Instance.shopItemList);
 			Assert.Equal("くろ", LoadDataBase<UserData>.Instance.status.name);

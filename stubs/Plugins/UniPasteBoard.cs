@@ -3,4 +3,5 @@ public static class UniPasteBoard
 {
 	static string clip = "";
 	public static void SetClipBoardString(string text) { clip = text; }
+	public static string GetClipBoardString() { return clip; }
 }

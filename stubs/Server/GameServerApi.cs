@@ -96,7 +96,7 @@ public partial class GameServer
 		new ShopDef { paymentId = 11, paymentType = 2, itemType = 7, itemId = 10002, itemNum = 1, price = 800, once = true, name = "ゆかた", comment = "夏祭りにぴったりの\\nゆかたにゃ", category = "衣装" },
 		new ShopDef { paymentId = 12, paymentType = 3, itemType = 7, itemId = 10010, itemNum = 1, price = 20, once = true, name = "みずぎ", comment = "海にいきたくなる\\nみずぎにゃ", category = "衣装" },
 		new ShopDef { paymentId = 13, paymentType = 3, itemType = 5, itemId = 2, itemNum = 1, price = 30, once = true, name = "お部屋", comment = "お部屋がひとつ増えて\\n家猫の枠も増えるにゃ", category = "お部屋" },
-		new ShopDef { paymentId = 14, paymentType = 2, itemType = 8, itemId = 2, itemNum = 1, price = 1000, once = true, name = "和室の壁紙", comment = "お部屋が和室に\\nなるにゃ", category = "壁紙" },
+		new ShopDef { paymentId = 14, paymentType = 2, itemType = 11, itemId = 2, itemNum = 1, price = 1000, once = true, name = "和室の壁紙", comment = "お部屋が和室に\\nなるにゃ", category = "壁紙" },
 		new ShopDef { paymentId = 15, paymentType = 2, itemType = 10, itemId = 1, itemNum = 10, price = 2000, name = "おさかな10匹", comment = "にゃんこカメラに\\nつかうおさかなにゃ", category = "おさかな" },
 	};
 
@@ -220,7 +220,7 @@ public partial class GameServer
 	static int NpLeft(Player p) => p.nadePoint >= NP_MAX ? 0 : (int)Math.Max(0, NP_SECONDS - (Now() - p.npTime));
 
 	static int HouseSlots(Player p) => Math.Min(6, 1 + p.rooms);
-	static int CatCapacity(Player p) => 10 + 5 * (p.rooms - 1);
+	static int CatCapacity(Player p) => 5 * p.rooms;	// below the 9 gacha cats, so that a player can fill it
 	static int OwnCatCount(Player p) => p.cats.Count(c => c.catId != DOG_CAT_ID);
 
 	void GiveFish(Player p, int n)
@@ -315,7 +315,7 @@ public partial class GameServer
 			case 5: p.rooms = Math.Min(3, p.rooms + 1); break;
 			case 6: if (!p.accessories.Contains(s.itemId)) p.accessories.Add(s.itemId); break;
 			case 7: if (!p.dresses.Contains(s.itemId)) p.dresses.Add(s.itemId); break;
-			case 8: p.bg = s.itemId; break;
+			case 11: p.bg = s.itemId; break;
 			case 10: p.goldBell += s.itemNum; break;
 		}
 		if (s.once) p.bought.Add(s.paymentId);

@@ -80,7 +80,8 @@ namespace UnityEngine
 		// references into the cloned tree point into the clone; lists, arrays and [Serializable] classes are copied
 		static object Remap(object v, Dictionary<object, object> map)
 		{
-			if (v == null || v is string || v is Delegate || v.GetType().IsValueType) return v;
+			if (v is Delegate d) return d.Target != null && map.TryGetValue(d.Target, out var t) ? Delegate.CreateDelegate(d.GetType(), t, d.Method) : v;
+			if (v == null || v is string || v.GetType().IsValueType) return v;
 			if (v is Object) return map.TryGetValue(v, out var m) ? m : v;
 			if (v is Array a)
 			{

@@ -1,0 +1,50 @@
+// The home scene's entries: its prefab templates as the prefab files hold them, and what they wire.
+using UnityEngine;
+using UnityEngine.Events;
+
+public static partial class Scenes {
+	// the menu window's buttons besides CatSecondMenu's own (collection, album, house cat)
+	static readonly (string name, UnityAction onClick)[] homeMenuButtons = {
+		("buttonCameraGacha", () => LoadDataBase<CameraGachaData>.Instance.cameraGachaInit()),
+		("buttonShop", () => LoadDataBase<ShopData>.Instance.shopInit(ShopMain.Mode.Shop, null)),
+	};
+
+	static partial void HomeTables() {
+		prefabFields.UnionWith(new[] { "loveUpText", "popupDialog" });
+		wiring[typeof(HomeMain)] = c => {
+			var home = (HomeMain)c;
+			// the UI: header (bells), the menu toggle with its window, the shoot modes (shown instead of the rest)
+			var ui = home.homeUIPrefab.transform;
+			var shoot = Bare("ShootModeManager", ui).AddComponent<ShootModeManager>();
+			shoot.gameObject.SetActive(false);
+			var normal = shoot.defaultModeNode.transform;
+			normal.SetParent(ui, false);
+			Bare("header", normal).AddComponent<BellCountMonitor>();
+			var menu = Bare("ButtonToggleMenu", normal).AddComponent<ButtonToggleMenu>().menuButtonPrefab;
+			menu.AddComponent<CatSecondMenu>();
+			foreach (var b in homeMenuButtons) Button(menu, b.name, b.onClick);
+
+			home.homeBgPrefab.AddComponent<HomeBg>();
+			home.foodSpotPrefab.AddComponent<homeRefillFoodSpot>().refillDialogPrefab.AddComponent<RefillFoodDialog>();
+
+			// a cat: picParent (touch, collider, the shortcut menu), its picture with the accessories; the can button beside
+			var cat = home.catHomePrefab.transform;
+			var picParent = Bare("picParent", cat);
+			picParent.AddComponent<BoxCollider>().size = new Vector3(1.2f, 1.1f, 1);
+			var catHome = picParent.AddComponent<CatHome>();
+			catHome.accessoryRoot.transform.SetParent(Bare("pic", picParent.transform).transform, false);
+			catHome.shortCutMenu.AddComponent<HomeCatSelectShortCutMenu>();
+			catHome.heartPrefab.AddComponent<NadeEffect>();
+			catHome.loveUpText.AddComponent<LoveUp>();
+			Bare("ButtonUseCan", cat).AddComponent<ButtonUseCan>();
+		};
+		// the refill dialog's arrows, put and close buttons
+		wiring[typeof(RefillFoodDialog)] = c => {
+			var d = (RefillFoodDialog)c;
+			Button(d.gameObject, "buttonPrev", () => d.NextViewItem(-1));
+			Button(d.gameObject, "buttonNext", () => d.NextViewItem(1));
+			Button(d.gameObject, "buttonYes", d.RequestRefill);
+			Button(d.gameObject, "buttonNo", () => Object.Destroy(d.gameObject));
+		};
+	}
+}
