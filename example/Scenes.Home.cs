@@ -23,6 +23,14 @@ public static partial class Scenes {
 			var menu = Bare("ButtonToggleMenu", normal).AddComponent<ButtonToggleMenu>().menuButtonPrefab;
 			menu.AddComponent<CatSecondMenu>();
 			foreach (var b in homeMenuButtons) Button(menu, b.name, b.onClick);
+			// the menu's placing list (アクセ背景): its items and sort menu
+			Button(menu, "buttonLayoutChange", home.openAccessoryList);
+			var list = home.accessoryListPrefab;
+			list.AddComponent<ScrollListView>();
+			var placing = list.AddComponent<AccessoryScrollList>();
+			placing.scrollItemPrefab.AddComponent<AccessoryScrollItem>();
+			placing.sortMenuPrefab.AddComponent<AccessorySortMenu>();
+			Button(list, "buttonClose", () => Object.Destroy(list));
 
 			home.homeBgPrefab.AddComponent<HomeBg>();
 			home.foodSpotPrefab.AddComponent<homeRefillFoodSpot>().refillDialogPrefab.AddComponent<RefillFoodDialog>();
@@ -37,6 +45,14 @@ public static partial class Scenes {
 			catHome.heartPrefab.AddComponent<NadeEffect>();
 			catHome.loveUpText.AddComponent<LoveUp>();
 			Bare("ButtonUseCan", cat).AddComponent<ButtonUseCan>();
+		};
+		wiring[typeof(AccessorySortMenu)] = c => {
+			var m = (AccessorySortMenu)c;
+			Button(c.gameObject, "buttonCreateDesc", m.onSortByCreateDesc);
+			Button(c.gameObject, "buttonCreateAsc", m.onSortByCreateAsc);
+			Button(c.gameObject, "buttonRarityDesc", m.onSortByRarityDesc);
+			Button(c.gameObject, "buttonRarityAsc", m.onSortByRarityAsc);
+			Button(c.gameObject, "buttonAccessoryId", m.onSortByAccessoryId);
 		};
 		// the refill dialog's arrows, put and close buttons
 		wiring[typeof(RefillFoodDialog)] = c => {

@@ -13,15 +13,19 @@ public static partial class Scenes {
 		var home = wiring[typeof(HomeMain)];
 		wiring[typeof(HomeMain)] = c => {
 			home(c);
-			// the menu toggle is the sprite "buttonSprite" at the bottom right, the menu's shop button beside (where the
+			// the menu toggle is the sprite "buttonSprite" at the bottom right, the menu's shop and placing buttons beside (where the
 			// tutorial's arrows point), apart from the step's dialog
 			var toggle = ((HomeMain)c).homeUIPrefab.GetComponentsInChildren<ButtonToggleMenu>(true)[0];
 			toggle.name = "buttonSprite";
 			toggle.transform.localPosition = new Vector3(330, -680);
 			Collider(toggle.gameObject);
-			var shop = toggle.menuButtonPrefab.transform.Find("buttonShop");
-			shop.localPosition = new Vector3(290, -248);
-			Collider(shop.gameObject);
+			foreach (var (name, x) in new[] { ("buttonShop", 290), ("buttonLayoutChange", 160) }) {
+				var button = toggle.menuButtonPrefab.transform.Find(name);
+				button.localPosition = new Vector3(x, -248);
+				Collider(button.gameObject);
+			}
 		};
+		// a placing list's item
+		wiring[typeof(AccessoryScrollItem)] = c => Collider(c.gameObject);
 	}
 }

@@ -18,6 +18,7 @@ public class HomeMain : SceneBase {
 	public GameObject cursorPrefab;				//単一撮影でねこを選ぶカーソル
 	public BackGroundSlider backGroundSlider;	//部屋(ねこ・置き場はこの下)
 	public GameObject tutorialPrefab;
+	public GameObject accessoryListPrefab;		//アクセ背景: 置くもの(ごはん・アクセサリ)の一覧
 
 	//ご飯を置く場所のサイズタイプ
 	const int FOOD_SIZE_TYPE = 3;
@@ -55,6 +56,8 @@ public class HomeMain : SceneBase {
 				spot = homeFoodSpot.CreateHomeSpot(foodSpotPrefab, place.placeId);
 			} else {
 				spot = homeAccessorySpot.CreateHomeSpot(place.sizeType == 1 ? smallAccessorySpotPrefab : largeAccessorySpotPrefab, place.placeId);
+				//一覧でアクセサリを選んだときだけ置ける
+				spot.GetComponent<SimpleButton>().EnableButton = homeData.HomeMode == HomeData.Mode.SetAccessory;
 			}
 			spot.transform.position = place.worldPos;
 			spot.transform.parent = room;
@@ -126,6 +129,11 @@ public class HomeMain : SceneBase {
 		HomeCatSelectShortCutMenu menu = HomeCatSelectShortCutMenu.catSelectPopup(cat.shortCutMenu, cat.catID, cat.catName);
 		menu.transform.SetParent(NGUIPanel.transform, false);
 		shortCutMenu = menu.gameObject;
+	}
+
+	//メニューのアクセ背景ボタン: 置くものの一覧を開く
+	public void openAccessoryList() {
+		(Instantiate(accessoryListPrefab) as GameObject).transform.SetParent(NGUIPanel.transform, false);
 	}
 
 	public void setCanNum(int canNum) {

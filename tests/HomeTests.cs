@@ -124,18 +124,69 @@ public class HomeTests {
 		}
 	}
 
+	// the menu's placing list; an item chosen there reloads home, whose next tapped spot puts it
+	static void Choose(string item) {
+		Player.Tap("ButtonToggleMenu");
+		Player.Tap("buttonLayoutChange");
+		Assert.True(GameRun.WaitUntil(() => Player.Find(item) != null));
+		Player.Tap(item);
+		Assert.True(GameRun.WaitUntil(() => Player.Find(item) == null));
+		AtHome();
+	}
+
 	[Fact]
-	public void AnAccessorySpotPutsAnAccessoryThatTheReloadedHomeShows() {
+	public void AFoodChosenInThePlacingListGoesOnTheFoodSpotTappedNext() {
 		using (var run = new GameRun()) {
 			Home();
-			var place = LoadDataBase<HomeData>.Instance.placeData.Last(p => p.sizeType == 1);
-			Assert.Null(SpriteAt<homeAccessorySpot>(place.worldPos));
+			Choose("accessoryScrollItemFood002");
+			Player.Tap("foodSpotPrefab");
+			Assert.True(GameRun.WaitUntil(() => LoadDataBase<HomeData>.Instance.foodData.Any(f => f.itemId == 2)));
+			AtHome();
+			var place = LoadDataBase<HomeData>.Instance.foodData.Single(f => f.itemId == 2).placeId;
+			Assert.Equal("icon_food_002_01", SpriteAt<homeRefillFoodSpot>(LoadDataBase<HomeData>.Instance.placeData.Single(p => p.placeId == place).worldPos));
+			Assert.Equal(1, LoadDataBase<UserData>.Instance.status.GetHasCount((int)RandomReward.RewardType.Food, 2));
+		}
+	}
+
+	[Fact]
+	public void AnAccessoryChosenInThePlacingListGoesOnTheSpotTappedNextAndOnlyThen() {
+		using (var run = new GameRun()) {
+			Home(("Shop", "buyItem", "payment_id", "8"));	// a 毛糸玉 beside the first ボール
+			Player.Tap("smallAccessorySpotPrefab");
+			Player.Wait(10);
+			Assert.Empty(LoadDataBase<HomeData>.Instance.accessoryData);
+			Choose("accessoryScrollItemAccessory002");	// newest first: the ボール
 			Player.Tap("smallAccessorySpotPrefab");
 			Assert.True(GameRun.WaitUntil(() => LoadDataBase<HomeData>.Instance.accessoryData.Length == 1));
 			AtHome();
 			var put = LoadDataBase<HomeData>.Instance.accessoryData[0];
-			Assert.Equal(place.placeId, put.placeId);
-			Assert.Equal("accessory_" + put.accessory_id.fillZero(5), SpriteAt<homeAccessorySpot>(place.worldPos));
+			Assert.Equal(3, put.accessory_id);
+			Assert.Equal("accessory_00003", SpriteAt<homeAccessorySpot>(LoadDataBase<HomeData>.Instance.placeData.Single(p => p.placeId == put.placeId).worldPos));
+		}
+	}
+
+	// the placing list's accessories, top down, by their icons' accessory ids
+	static string Order() {
+		return string.Join(" ", Enumerable.Range(1, 3).Select(i =>
+			Player.Find("accessoryScrollItemAccessory" + i.fillZero(3) + "/item")?.GetComponent<UI2DSprite>().sprite2D?.texture?.name.Split('_').Last().TrimStart('0')));
+	}
+
+	[Fact]
+	public void ThePlacingListSortsTheAccessoriesAsTheSortMenuChooses() {
+		using (var run = new GameRun()) {
+			// owned in this order: ボール (id 3, rarity 2), 毛糸玉 (1, rarity 1), キャットタワー (2, rarity 3)
+			Home(("Shop", "buyItem", "payment_id", "8"), ("Shop", "buyItem", "payment_id", "9"));
+			Player.Tap("ButtonToggleMenu");
+			Player.Tap("buttonLayoutChange");
+			foreach (var (sort, order) in new[] { ("", "2 1 3"), ("buttonCreateAsc", "3 1 2"), ("buttonRarityDesc", "2 3 1"),
+					("buttonRarityAsc", "1 3 2"), ("buttonAccessoryId", "1 2 3"), ("buttonCreateDesc", "2 1 3") }) {
+				if (sort != "") {
+					Player.Wait(10);	// the sort button takes a touch again after a tenth of a second
+					Player.Tap("sortButton");
+					Player.Tap(sort);
+				}
+				Assert.True(GameRun.WaitUntil(() => Order() == order), sort);
+			}
 		}
 	}
 

@@ -63,12 +63,12 @@ public partial class GameServer
 	static readonly string[] FoodNames = { "", "かつおぶし", "高級かつおぶし", "最高級かつおぶし" };
 	static readonly int[] FoodMax = { 0, 4, 8, 12 };	// food_max_amount; one eaten every 30 minutes
 
-	class AccessoryDef { public int id, size; public string name; }
+	class AccessoryDef { public int id, size, rarity; public string name; }
 	static readonly AccessoryDef[] Accessories = {
-		new AccessoryDef { id = 1, size = 1, name = "毛糸玉" },
-		new AccessoryDef { id = 2, size = 2, name = "キャットタワー" },
-		new AccessoryDef { id = 3, size = 1, name = "ボール" },
-		new AccessoryDef { id = 4, size = 2, name = "ダンボール" },
+		new AccessoryDef { id = 1, size = 1, rarity = 1, name = "毛糸玉" },
+		new AccessoryDef { id = 2, size = 2, rarity = 3, name = "キャットタワー" },
+		new AccessoryDef { id = 3, size = 1, rarity = 2, name = "ボール" },
+		new AccessoryDef { id = 4, size = 2, rarity = 1, name = "ダンボール" },
 	};
 	static readonly int[] StartAccessories = { 3 };
 
@@ -140,6 +140,8 @@ public partial class GameServer
 			case "Home/nadeVoice": return Ok(NadeVoice(p, I("catID"), I("voiceID")));
 			case "Home/superNadenade": return Ok(SuperNadenade(p, I("catID")));
 			case "PutFood/put": return Ok(PutFood(p, I("itemID"), I("placeID")));
+			case "Accessory/init": return Ok(new Dictionary<string, object> { ["userAccessoryData"] = p.accessories.Select((a, i) => (object)new Dictionary<string, object> {
+				["user_accessory_id"] = i + 1, ["accessory_id"] = a, ["rarity"] = Accessories.First(d => d.id == a).rarity }).ToList() });
 			case "Accessory/putAccessory": return Ok(PutAccessory(p, I("accessory_id"), I("place_id")));
 			case "CameraGacha/cameraGachaInit": return Ok(CameraGachaInit(p));
 			case "CameraGacha/doRareGasya": return Ok(Gacha(p, false, Q("cameraMultiMode") == "1" ? 5 : 1));
@@ -509,13 +511,10 @@ public partial class GameServer
 		return new Dictionary<string, object> { ["success"] = refuse == null, ["message"] = refuse ?? FoodNames[itemId] + "を置いたにゃ", ["UserData"] = UserData(p) };
 	}
 
-	// an owned accessory on a place of its size (moved if it stood elsewhere). accessory_id 0: the first owned
-	// one of that size that stands nowhere
+	// an owned accessory on a place of its size (moved if it stood elsewhere)
 	static Dictionary<string, object> PutAccessory(Player p, int accessoryId, int placeId)
 	{
 		var place = Places(p).FirstOrDefault(pl => pl.id == placeId);
-		if (accessoryId == 0 && place.id != 0)
-			accessoryId = p.accessories.FirstOrDefault(a => Accessories.First(d => d.id == a).size == place.size && !p.placed.Any(x => x.accessoryId == a));
 		var def = Accessories.FirstOrDefault(d => d.id == accessoryId);
 		string refuse = place.id == 0 || place.size == 3 ? "そこにはアクセサリを置けないにゃ"
 			: def == null || !p.accessories.Contains(accessoryId) ? "そのアクセサリはもってないにゃ"
