@@ -27,13 +27,13 @@ public static partial class Scenes {
 			Object.Destroy(w.parentGameObject);
 			w.parentGameObject = null;
 			Button(w.gameObject, "buttonYes", w.ToWindowCheckInputUserCatName);
-			Button(w.gameObject, "buttonClose", w.ClosePopup);
 		};
 		wiring[typeof(UserCatNameInputConfirmWindow)] = c => {
 			var w = (UserCatNameInputConfirmWindow)c;
 			Button(w.gameObject, "buttonYes", w.ToWindowSendInputUserCatName);
 			Button(w.gameObject, "buttonNo", w.Exit);
 		};
+		wiring[typeof(CameraMain)] = c => Button(c.gameObject, "buttonReturn", () => LoadDataBase<CameraGachaData>.Instance.cameraGachaInit());
 		wiring[typeof(cameraGachaListController)] = c => Button(c.gameObject, "buttonClose", ((cameraGachaListController)c).closeList);
 	}
 }

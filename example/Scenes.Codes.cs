@@ -30,6 +30,8 @@ public static partial class Scenes {
 			var w = m.activeManager.targets;
 			Button(w[0], "buttonClose", m.exit);
 			Button(w[1], "buttonCopy", m.copyToClipboard);
+			Button(w[1], "buttonLine", m.inviteByLine);
+			Button(w[1], "buttonTwitter", m.inviteByTwitter);
 			Button(w[1], "buttonBack", m.toWindowSelect);
 			Button(w[2], "buttonSend", m.toWindowInputInviteResult);
 			Button(w[2], "buttonBack", m.toWindowSelect);

@@ -11,6 +11,7 @@ public static partial class Scenes {
 
 	static partial void HomeTables() {
 		prefabFields.UnionWith(new[] { "loveUpText", "popupDialog" });
+		contents["home"] = new[] { typeof(HomeInformation) };
 		wiring[typeof(HomeMain)] = c => {
 			var home = (HomeMain)c;
 			// the UI: header (bells), the menu toggle with its window, the shoot modes (shown instead of the rest)

@@ -99,10 +99,12 @@ public static partial class Scenes {
 		ui.AddComponent<NowLoading>();
 	}
 
-	// a reference a scene or prefab would assign gets a bare object named after the field
+	// a reference a scene or prefab would assign gets a bare object named after the field; the engine's and
+	// NGUI's own components keep theirs as the code or NGUI sets them
+	static readonly HashSet<Type> ngui = new HashSet<Type> { typeof(UI2DSprite), typeof(UIProgressBar), typeof(UIScrollView), typeof(UIDragScrollView) };
 	static int depth;
 	static void Fill(Component c) {
-		if (c.GetType().Namespace == "UnityEngine" || depth > 4) return;
+		if (c.GetType().Namespace == "UnityEngine" || ngui.Contains(c.GetType()) || depth > 4) return;
 		depth++;
 		try { FillFields(c); } finally { depth--; }
 	}

@@ -260,6 +260,10 @@ public class HomeData : LoadDataBase<HomeData> {
         //魚削除警告
         SetupFishDeleteWarning(resultHash.getNestResult("FishDeleteWarningData"));
 
+        //インフォメーション番号(idごと)
+        var infoNo = resultHash.getNestResult("InfoNoData");
+        infoNoDataList = infoNo.keys.Select(id => new InfoNoData(int.Parse(id), infoNo.getValue(id, 0))).ToList();
+
         //誕生日、ホーム時のみ再格納する。
         var birthString = resultHash.getValue("birthDayCatName", default(string));
         var birthID = resultHash.getValue("birthDayCatID", default(string));

@@ -41,7 +41,7 @@ public class HomeMain : SceneBase {
 		GameObject ui = Instantiate(homeUIPrefab) as GameObject;
 		ui.transform.SetParent(NGUIPanel.transform, false);
 		canLabel = ui.transform.FindChild("canLabel").GetComponent<UILabel>();
-		setCanNum(LoadDataBase<UserData>.Instance.status.can);
+		canLabel.GetComponent<LabelMonitor>().OnMonitorText += () => LoadDataBase<UserData>.Instance.status.can.ToString();
 
 		nadePoint = (Instantiate(nadePointPrefab) as GameObject).GetComponent<NadePoint>();
 		updateNadePoint();

@@ -35,7 +35,7 @@ public class SerialCodeMain : MonoBehaviour
 				}
 				else
 				{
-					LiliyaAnnounceDialog.Popup(this.confirmPopupPrefab, "特典コードを入力するにゃ", message, DialogPopup.Type.OK, LiliyaAnnounceDialog.LiliyaPose.Sad);
+					LiliyaAnnounceDialog.Popup(this.confirmPopupPrefab, "特典コードを入力するにゃ", message, DialogPopup.Type.OK, LiliyaAnnounceDialog.LiliyaPose.Sad).OnAgreeEvent += () => this.isDialog = false;
 					this.serialCode.defaultText = string.Empty;
 					this.serialCode.value = string.Empty;
 				}

@@ -54,7 +54,7 @@ public class CodeTests {
 	}
 
 	[Fact]
-	public void SerialScreenClearsAWrongCodeAndGivesTheGiftOfAKnownOneThenReloadsHome() {
+	public void SerialScreenClearsAWrongCodeForAnotherTryAndGivesTheGiftOfAKnownOneThenReloadsHome() {
 		using (var run = Home()) {
 			Player.Tap("buttonSerialCode");
 			Player.Type("SerialCodeMainPrefab/serialCode", "NYANKO0000");
@@ -63,11 +63,9 @@ public class CodeTests {
 			Assert.Equal("シリアルコードが間違ってるにゃ", GameRun.Label("confirmPopupPrefab/messageLabel"));
 			Assert.Equal("", Player.Find("SerialCodeMainPrefab/serialCode").GetComponent<UIInput>().value);
 			Player.Tap("confirmPopupPrefab/button_type_OK/buttonYes");
-			Player.Tap("SerialCodeMainPrefab/buttonClose");
-			Player.Wait(30);
 
+			// the dialog closed, the screen takes another code
 			int bell = User.status.bell;
-			Player.Tap("buttonSerialCode");
 			Player.Type("SerialCodeMainPrefab/serialCode", "NYANKO2016");
 			Player.Tap("SerialCodeMainPrefab/buttonSend");
 			Assert.True(GameRun.WaitUntil(() => Player.Find("LiliyaAnnounceDialog") != null));

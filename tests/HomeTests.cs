@@ -7,10 +7,9 @@ using Xunit;
 
 // Jobs 4 to 7: home shows the cats, spots and counts; petting, cans, food, accessories and the menus.
 public class HomeTests {
-	// a returning player's home, after the requests `extra` names (c, f, params)
-	static void Home(params (string c, string f, string key, string value)[] extra) {
+	// a returning player's home
+	static void Home() {
 		GameRun.CreatePlayer("くろ");
-		foreach (var r in extra) GameRun.Send(r.c, r.f, (r.key, r.value));
 		LoadDataBase<HomeData>.Instance.homeInit();
 		AtHome();
 	}
@@ -87,14 +86,33 @@ public class HomeTests {
 			Assert.True(GameRun.WaitUntil(() => Application.loadedLevelName == "shop"));
 
 			run.Restart();
-			Home(("SerialCode", "sendSerialCode", "serialCode", "NEKOKAN3"));
-			Assert.Equal("3", GameRun.Label("canLabel"));
+			Home();
+			// three cans from a serial code: a reload that keeps the scene shows them
+			GameRun.Send("SerialCode", "sendSerialCode", ("serialCode", "NEKOKAN3"));
+			LoadDataBase<HomeData>.Instance.homeReload();
+			Assert.True(GameRun.WaitUntil(() => GameRun.Label("canLabel") == "3"));
 			Player.Tap("ミケ/ButtonUseCan");
 			Assert.Equal("猫缶を使って\nミケを回復するにゃ？", GameRun.Label("confirmPopupPrefab/messageLabel"));
 			Player.Tap("Button_yes");
 			Assert.True(GameRun.WaitUntil(() => GameRun.Label("canLabel") == "2"));
 			Assert.True(GameRun.WaitUntil(() => Player.Find("loveUpText/Label") != null, 5));
 			Assert.Equal("+5", GameRun.Label("loveUpText/Label"));
+		}
+	}
+
+	// job 23: the home answer's newer information number shows its picture; a home with that number kept shows none
+	[Fact]
+	public void HomeShowsTheInformationPictureWhoseNumberIsNewerThanTheKeptOne() {
+		using (var run = new GameRun()) {
+			Home();
+			UI2DSprite Picture() => Player.Find("HomeInformation/ui2DSprite").GetComponent<UI2DSprite>();
+			Assert.True(GameRun.WaitUntil(() => Picture().sprite2D != null));
+			PlayerPrefs.SetInt("info_id_2", LoadDataBase<HomeData>.Instance.infoNoDataList.Single(i => i.id == 2).no);
+			var old = Player.Find("HomeInformation");
+			LoadDataBase<HomeData>.Instance.homeInit();
+			Assert.True(GameRun.WaitUntil(() => old == null && Player.Find("HomeInformation") != null));
+			Player.Wait(10);
+			Assert.Null(Picture().sprite2D);
 		}
 	}
 

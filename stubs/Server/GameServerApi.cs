@@ -409,6 +409,7 @@ public partial class GameServer
 			["camera_notice_3"] = "もうちょっと近づくにゃ", ["camera_notice_4"] = "はい、チーズにゃ！", ["camera_notice_5"] = "かわいく撮ってにゃ",
 			["camera_notice_100"] = "今日はもうおしまいにゃ。また明日にゃ",
 			["FishDeleteWarningData"] = warn,
+			["InfoNoData"] = new Dictionary<string, object> { ["2"] = 1 },	// the home information's newest number (html/information/info_1.png)
 			["birthDayCatName"] = string.Join(",", birthdayCats.Select(c => c.name)),
 			["birthDayCatID"] = string.Join(",", birthdayCats.Select(c => c.catId)),
 		};
