@@ -1,5 +1,5 @@
 // The photo entries: the home UI's shoot mode parts (its ShootModeManager is the home area's), the shoot
-// controller prefab's parts, and the dialogs it pops up. The album scene's code is not in the project.
+// controller prefab's parts, and the dialogs it pops up; the album's way home.
 using UnityEngine;
 using Mode = ShootModeManager.ShootMode;
 
@@ -38,5 +38,7 @@ public static partial class Scenes {
 			s.shootRectObj.AddComponent<homeShootMoveRect>();
 			s.shootCameraIcon.AddComponent<SimpleButton>().onClickEvent.AddListener(s.shootRect);
 		};
+		// the album's return button, as the collection's
+		wiring[typeof(AlbumMain)] = wiring[typeof(CollectionMain)];
 	}
 }

@@ -79,7 +79,7 @@ public static partial class Scenes {
 		var name = scene + "Main";
 		var main = game.GetType(name) ?? game.GetType(char.ToUpper(name[0]) + name.Substring(1));
 		var root = Bare(name);
-		if (main != null) root.AddComponent(main); // a scene whose code is not in the project (album)
+		if (main != null) root.AddComponent(main); // a scene whose code is not in the project
 		if (typeof(SceneBase).IsAssignableFrom(main)) root.AddComponent<DBAccessor>();
 		if (contents.TryGetValue(scene, out var types))
 			foreach (var type in types) Bare(type.Name, root.transform).AddComponent(type);

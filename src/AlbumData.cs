@@ -61,7 +61,17 @@ public class AlbumData : LoadDataBase<AlbumData>
 				return;
 			}
 		}
-		onError("アルバムがいっぱいにゃ！\n写真を消してから保存するにゃ");
+		onError("アルバムがいっぱいにゃ！");
+	}
+
+	/// <summary>
+	/// 保存した写真を読み込む
+	/// </summary>
+	public Sprite LoadPhoto(int photoId)
+	{
+		var texture = new Texture2D(1, 1) { name = photoKey(photoId) };
+		texture.LoadImage(Convert.FromBase64String(PlayerPrefs.GetString(photoKey(photoId))));
+		return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
 	}
 
 	/// <summary>

@@ -52,13 +52,26 @@ public class PhotoTests {
 			Assert.Equal("写真をシェアできるようにしたにゃ！", Shoot());
 			Assert.Equal(1280, PngWidth(album.PHOTO_LOCAL_CACHE_PATH));
 			Player.Tap("button_type_OK_WITH_SHARE/buttonYes");
+			// a second photo saved in the single mode
+			Player.Tap("buttonsingleShootMode");
+			Player.Tap("cursorPrefab");
+			Shoot();
+			Player.Tap("button_type_OK_WITH_SHARE/buttonYes");
 
+			// the album lists both with their pictures; the second one opened and shared; home again
 			Player.Tap("buttonReturn");
 			Assert.True(GameRun.WaitUntil(() => Player.Find("buttonShootMode") != null, 60));
 			Player.Tap("ButtonToggleMenu");
 			Player.Tap("buttonAlbum");
-			Assert.True(GameRun.WaitUntil(() => Application.loadedLevelName == "album"));
-			Assert.Equal(new List<int> { 1 }, album.photoIdList);
+			Assert.True(GameRun.WaitUntil(() => Application.loadedLevelName == "album" && Player.Find("photo2") != null));
+			Assert.Equal(new List<int> { 1, 2 }, album.photoIdList);
+			Assert.Equal(320, Player.Find("photo1").GetComponent<UI2DSprite>().sprite2D.texture.width);
+			Player.Tap("photo2");
+			Assert.Equal("photo_2", Player.Find("photoSprite").GetComponent<UI2DSprite>().sprite2D.texture.name);
+			Player.Tap("button_type_OK_WITH_SHARE/buttonNo");
+			Assert.Equal(System.Convert.FromBase64String(PlayerPrefs.GetString("photo_2")), File.ReadAllBytes(SocialConnector.imagePath));
+			Player.Tap("buttonReturn");
+			Assert.True(GameRun.WaitUntil(() => Application.loadedLevelName == "home" && Player.Find("canLabel") != null));
 		}
 	}
 
@@ -70,7 +83,7 @@ public class PhotoTests {
 			Player.Tap("buttonShootMode");
 			Assert.Null(Player.Find("buttonAllShootMode"));
 			Player.Tap("cursorPrefab");
-			Assert.Equal("アルバムがいっぱいにゃ！\n写真を消してから保存するにゃ", Shoot());
+			Assert.Equal("アルバムがいっぱいにゃ！", Shoot());
 			Player.Tap("Button_ok");
 			Assert.NotNull(Player.Find("cursorPrefab"));
 		}

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine's assets: Texture/Texture2D (blank pixels, a real PNG encoder),
-// RenderTexture, Sprite, TextAsset, AssetBundle (blank placeholder assets named after the asked name)
-// and Caching. Nothing is ever drawn, so textures stay blank.
+// Stand-in for the Unity engine's assets: Texture/Texture2D (blank pixels, a real PNG encoder,
+// a PNG's size read back), RenderTexture, Sprite, TextAsset, AssetBundle (blank placeholder assets
+// named after the asked name) and Caching. Nothing is ever drawn, so textures stay blank.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -25,6 +25,15 @@ namespace UnityEngine
 		// copies from RenderTexture.active, which nothing ever renders into: the pixels stay blank
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
+
+		// a PNG's size (its pixels stay blank); false for what is no PNG
+		public bool LoadImage(byte[] data)
+		{
+			if (data.Length < 24 || Encoding.ASCII.GetString(data, 12, 4) != "IHDR") return false;
+			width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+			return true;
+		}
 
 		public byte[] EncodeToPNG()
 		{
