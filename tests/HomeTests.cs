@@ -7,9 +7,10 @@ using Xunit;
 
 // Jobs 4 to 7: home shows the cats, spots and counts; petting, cans, food, accessories and the menus.
 public class HomeTests {
-	// a returning player's home
-	static void Home() {
+	// a returning player's home, after the requests `extra` names (c, f, params)
+	static void Home(params (string c, string f, string key, string value)[] extra) {
 		GameRun.CreatePlayer("くろ");
+		foreach (var r in extra) GameRun.Send(r.c, r.f, (r.key, r.value));
 		LoadDataBase<HomeData>.Instance.homeInit();
 		AtHome();
 	}
