@@ -15,6 +15,7 @@ public static class Program {
 		Player.Wait(1);
 		string line;
 		while ((line = Console.ReadLine()) != null && Player.Command(line)) { }
+		if (Application.isPlaying) Application.Quit();	// the app closed: PlayerPrefs are written
 		server.Stop();
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 public static partial class Scenes {
 	// a SimpleModel's hit areas (colliderListN's order) and where they sit on the model, in world units
 	static readonly (string name, float x, float y)[] modelHits = {
-		("head", 0, 1.6f), ("face", 0, 0.8f), ("neck", 0, 0.1f), ("breast", 0, -0.6f),
+		("hitHead", 0, 1.6f), ("face", 0, 0.8f), ("neck", 0, 0.1f), ("breast", 0, -0.6f),
 		("ear1", -1.1f, 2.3f), ("ear2", 1.1f, 2.3f), ("tail", 1.8f, -1.8f), ("abdomen", 0, -1.4f),
 	};
 

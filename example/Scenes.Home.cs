@@ -7,6 +7,7 @@ public static partial class Scenes {
 	static readonly (string name, UnityAction onClick)[] homeMenuButtons = {
 		("buttonCameraGacha", () => LoadDataBase<CameraGachaData>.Instance.cameraGachaInit()),
 		("buttonShop", () => LoadDataBase<ShopData>.Instance.shopInit(ShopMain.Mode.Shop, null)),
+		("buttonDress", () => GameObject.Find("homeMain").GetComponent<HomeMain>().setupPresentDress()),
 	};
 
 	static partial void HomeTables() {

@@ -84,6 +84,13 @@ public class DressUpMain : SceneBase
 													Tutorial.Instantiate( tutorialPrefab, TutorialState.CAN_HEAL, ()=>{
 														if ( Tutorial.getEnable(TutorialState.SUPER_NADENADE_FINISH) ) {
 															Tutorial.Instantiate( tutorialPrefab, TutorialState.SUPER_NADENADE_FINISH, ()=>{
+																// メニューが開いたらホームボタンへ
+																Tutorial.Instantiate( tutorialPrefab, TutorialState.MENU_TO_HOME, ()=>{
+																	for ( TutorialState s = TutorialState.NADE_POINT_HEAL; s <= TutorialState.MENU_TO_HOME; s++ ) {
+																		PlayerPrefs.SetInt( Tutorial.getPlayerPrefsString(s), 1 );
+																	}
+																	PlayerPrefs.Save();
+																}, TutorialCtrlState.TUTORIAL_SHOT, null, true );
 															}, TutorialCtrlState.TUTORIAL_SHOT, null, true );
 														}
 													}, TutorialCtrlState.TUTORIAL_SHOT, null, true );

@@ -156,6 +156,20 @@ public class HomeMain : SceneBase {
 		}
 	}
 
+	/// <summary>
+	/// きせかえ(プレゼントモード): ねこごとにカーソルを出し、選ばれたねこに着せる衣装のリストへ
+	/// </summary>
+	public void setupPresentDress() {
+		LoadDataBase<HomeData>.Instance.HomeMode = HomeData.Mode.PresentDress;
+		setupSingleShoot((cursor) => {
+			CatHome cat = cats.First(c => c.transform.position == cursor.transform.position);
+			LoadDataBase<DressData>.Instance.selectCatId = cat.catID;
+			LoadDataBase<DressData>.Instance.selectCatName = cat.catName;
+			LoadDataBase<HomeData>.Instance.HomeMode = HomeData.Mode.Default;
+			LoadDataBase<DressData>.Instance.dressInit(null);
+		});
+	}
+
 	//撮影から戻った
 	public void BackDefaultMode() {
 		catSelectEnable = true;

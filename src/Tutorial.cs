@@ -686,7 +686,7 @@ public class Tutorial : MonoBehaviour {
 	private static void flgInit() {
 		if(tutorialFlg == null) {
 			tutorialFlg = new List<bool>();
-			for(int i=0; i<36; ++i) {
+			for(int i=0; i<37; ++i) {	// NONEからTUTORIAL_FINISHまで
 				tutorialFlg.Add(false);
 			}
 		}

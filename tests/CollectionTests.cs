@@ -70,7 +70,7 @@ public class CollectionTests {
 			Player.Tap("buttonDressList");
 			Assert.True(GameRun.WaitUntil(() => Object.FindObjectsOfType<DressScrollItem>().Length > 0));
 			Player.Tap("セーラー服");
-			Assert.Equal("ミケに\n「セーラー服」を\nプレゼントするにゃ？", GameRun.Label("confirmDialogPrefab/messageLabel"));
+			Assert.Equal("ミケに\n「セーラー服」を\nプレゼントするにゃ？", GameRun.Label("confirmDressDialog/messageLabel"));
 			Player.Tap("buttonYes");
 
 			// the dress's voice starts with the model (its line closes with the blank voice at once)
@@ -78,11 +78,11 @@ public class CollectionTests {
 			Assert.True(GameRun.WaitUntil(() => UtilSound.getVoiceAudioSource(1) != null));
 			Assert.Equal("voice_00001_00201", Voice());
 
-			Player.Tap("head");
+			Player.Tap("hitHead");
 			Assert.True(GameRun.WaitUntil(() => Voice() == "voice_00001_00101"));		// あたま、もっとなでてにゃ
 
 			// each superNadenade spends a point for 5 exp: Lv1 0/10 -> Lv2 after two
-			Player.Swipe("head", 170);
+			Player.Swipe("hitHead", 170);
 			Assert.True(GameRun.WaitUntil(() => GameRun.Label("pointLabel") == "3"));
 			Assert.Equal("0/20", GameRun.Label("loveStr"));
 			Assert.Equal("num2", Player.Find("LvNum/number3").GetComponent<UI2DSprite>().sprite2D.name);
@@ -90,10 +90,10 @@ public class CollectionTests {
 			Assert.StartsWith("4:", GameRun.Label("timeLabel"));
 
 			// with no points left petting goes on: the answer's zero, no love, small hearts
-			Player.Swipe("head", 260);
+			Player.Swipe("hitHead", 260);
 			Assert.True(GameRun.WaitUntil(() => GameRun.Label("pointLabel") == "0"));
 			var answer = LoadDataBase<Live2dCatData>.Instance.catVoiceData;
-			Player.Swipe("head", 90);
+			Player.Swipe("hitHead", 90);
 			Assert.True(GameRun.WaitUntil(() => LoadDataBase<Live2dCatData>.Instance.catVoiceData != answer));
 			Assert.Equal("0", GameRun.Label("pointLabel"));
 			Assert.Equal("15/20", GameRun.Label("loveStr"));

@@ -104,7 +104,7 @@ public class HomeTests {
 			Home();
 			var place = LoadDataBase<HomeData>.Instance.placeData.Last(p => p.sizeType == 3);
 			Assert.Null(SpriteAt<homeRefillFoodSpot>(place.worldPos));
-			Player.Tap("foodSpotPrefab");
+			Player.Tap("homeFoodSpot");
 			Assert.Equal("かつおぶしを補充するにゃ？", GameRun.Label("refillDialogPrefab/messageLabel"));
 			Assert.Equal("×10", GameRun.Label("refillDialogPrefab/countLabel"));
 			Player.Tap("buttonPrev");
@@ -130,7 +130,7 @@ public class HomeTests {
 			Home();
 			var place = LoadDataBase<HomeData>.Instance.placeData.Last(p => p.sizeType == 1);
 			Assert.Null(SpriteAt<homeAccessorySpot>(place.worldPos));
-			Player.Tap("smallAccessorySpotPrefab");
+			Player.Tap("smallAccessorySpot");
 			Assert.True(GameRun.WaitUntil(() => LoadDataBase<HomeData>.Instance.accessoryData.Length == 1));
 			AtHome();
 			var put = LoadDataBase<HomeData>.Instance.accessoryData[0];
@@ -144,14 +144,14 @@ public class HomeTests {
 		using (var run = new GameRun()) {
 			Home();
 			Player.Tap("ButtonToggleMenu");
-			Assert.NotNull(Player.Find("menuButtonPrefab"));
+			Assert.NotNull(Player.Find("menuWindow"));
 			Player.Tap("ButtonToggleMenu");
 			Player.Wait(1);
-			Assert.Null(Player.Find("menuButtonPrefab"));
+			Assert.Null(Player.Find("menuWindow"));
 			// the album scene's code is not in the project: nothing leads back from it
 			foreach (var scene in new[] { "collection", "houseCat", "album" }) {
 				Player.Tap("ButtonToggleMenu");
-				Player.Tap("menuButtonPrefab/button" + char.ToUpper(scene[0]) + scene.Substring(1));
+				Player.Tap("menuWindow/button" + char.ToUpper(scene[0]) + scene.Substring(1));
 				Assert.True(GameRun.WaitUntil(() => Application.loadedLevelName == scene && GameObject.Find(scene + "Main") != null));
 				if (scene == "album") break;
 				LoadDataBase<HomeData>.Instance.homeInit();

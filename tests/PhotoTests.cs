@@ -32,7 +32,7 @@ public class PhotoTests {
 			var album = LoadDataBase<AlbumData>.Instance;
 			// single: choose a cat, shoot; saved in the album's first slot, shared from the cache file
 			Player.Tap("buttonShootMode");
-			Player.Tap("cursorPrefab");
+			Player.Tap("homeSelectCursor");
 			Assert.Equal("アルバムに保存したにゃ！", Shoot());
 			Assert.NotEmpty(PlayerPrefs.GetString("photo_1", ""));
 			Player.Tap("button_type_OK_WITH_SHARE/buttonNo");
@@ -69,10 +69,10 @@ public class PhotoTests {
 			Home(run, false);
 			Player.Tap("buttonShootMode");
 			Assert.Null(Player.Find("buttonAllShootMode"));
-			Player.Tap("cursorPrefab");
+			Player.Tap("homeSelectCursor");
 			Assert.Equal("アルバムがいっぱいにゃ！\n写真を消してから保存するにゃ", Shoot());
 			Player.Tap("Button_ok");
-			Assert.NotNull(Player.Find("cursorPrefab"));
+			Assert.NotNull(Player.Find("homeSelectCursor"));
 		}
 	}
 

@@ -34,7 +34,7 @@ public class ShopTests {
 			Assert.DoesNotContain("金の鈴10個", Items());
 			Assert.DoesNotContain("お部屋", Items());
 			Assert.Equal("300", GameRun.Label("ShopScrollCan001/priceLabel"));
-			Assert.Equal("L", GameRun.Label("ShopScrollAccessory002/sizeLabel"));
+			Assert.Equal("L", GameRun.Label("ShopScrollAccessory003/sizeLabel"));
 
 			Player.Tap("ShopScrollCan001");
 			Assert.Equal("×0+1", GameRun.Label("shopConfirmDialog/countLabel"));
@@ -106,15 +106,15 @@ public class ShopTests {
 			Assert.True(GameRun.WaitUntil(() => Application.loadedLevelName == "home" && Player.Find("ミケ/picParent") != null));
 			Player.Tap("ミケ/picParent");
 			Player.Tap("shortCutMenu/buttonHouseCat");
-			Assert.True(GameRun.WaitUntil(() => Player.Find("liliyaAnnounceDialogPrefab/messageLabel") != null));
-			Assert.Equal("ミケを家猫にしたにゃ！", GameRun.Label("liliyaAnnounceDialogPrefab/messageLabel"));
+			Assert.True(GameRun.WaitUntil(() => Player.Find("liliyaAnnounceDialog/messageLabel") != null));
+			Assert.Equal("ミケを家猫にしたにゃ！", GameRun.Label("liliyaAnnounceDialog/messageLabel"));
 			Player.Tap("button_type_OK/buttonYes");
 
 			// the slots are full: the answer asks to confirm, and yes goes to the house cat scene
 			Player.Tap("クロ/picParent");
 			Player.Tap("shortCutMenu/buttonHouseCat");
-			Assert.True(GameRun.WaitUntil(() => Player.Find("liliyaAnnounceDialogPrefab/button_type_IIE_HAI/buttonYes") != null));
-			Assert.Contains("入れかえる", GameRun.Label("liliyaAnnounceDialogPrefab/messageLabel"));
+			Assert.True(GameRun.WaitUntil(() => Player.Find("liliyaAnnounceDialog/button_type_IIE_HAI/buttonYes") != null));
+			Assert.Contains("入れかえる", GameRun.Label("liliyaAnnounceDialog/messageLabel"));
 			Player.Tap("button_type_IIE_HAI/buttonYes");
 			Assert.True(GameRun.WaitUntil(() => Application.loadedLevelName == "houseCat" && Player.Find("houseCat01/catSimple") != null));
 

@@ -29,8 +29,10 @@ public partial class GameServer
 		new CatDef { id = 8, name = "ルナ", chara = 8, rarity = 3, color = 5, sex = 2, age = 4, sizeType = 1, birthday = "09/15", personal = "ミステリアス", hobby = "お月見", talent = "未来がわかる", like = "キャットタワー", hate = "うるさい人", cast = "月野るな", comment = "ルナよ。あなたを待っていたわ。" },
 		new CatDef { id = 9, name = "ソラ", chara = 9, rarity = 3, color = 5, sex = 1, age = 2, sizeType = 3, birthday = "07/07", personal = "ゆうかん", hobby = "冒険", talent = "木登り", like = "ダンボール", hate = "退屈", cast = "青空そら", comment = "ソラだ！いっしょに冒険しようぜ！" },
 		new CatDef { id = 10, name = "モモ", chara = 10, rarity = 1, color = 3, sex = 2, age = 1, sizeType = 1, birthday = "04/01", personal = "ひとみしり", hobby = "おひるね", talent = "丸くなる", like = "ゆかた", hate = "知らない人", cast = "桃井もも", comment = "モモ…です。よ、よろしくにゃ…" },
+		new CatDef { id = LILIYA_CAT_ID, name = "リーリヤ", chara = 11, rarity = 1, color = 6, sex = 2, age = 2, sizeType = 2, birthday = "02/22", personal = "せわずき", hobby = "おうちの案内", talent = "にゃんこを呼ぶ", like = "かつおぶし", hate = "ひとりぼっち", cast = "りりや", comment = "リーリヤにゃ。おうちのことはまかせるにゃ！", gacha = false },
 	};
 	static readonly int[] StartCats = { 1, 2, DOG_CAT_ID };
+	const int LILIYA_CAT_ID = 11;	// the cat that comes once food and an accessory are placed (the tutorial's リーリヤ)
 	const int MAX_LOVE_LV = 5;
 	const int NADE_LOVE_UP = 5;
 	const int NP_MAX = 5;
@@ -69,11 +71,13 @@ public partial class GameServer
 		new AccessoryDef { id = 2, size = 2, name = "キャットタワー" },
 		new AccessoryDef { id = 3, size = 1, name = "ボール" },
 		new AccessoryDef { id = 4, size = 2, name = "ダンボール" },
+		new AccessoryDef { id = 5, size = 1, name = "リボン" },
 	};
 	static readonly int[] StartAccessories = { 3 };
 
 	class DressDef { public int id, voiceId; public string name, info, line; }
 	static readonly DressDef[] Dresses = {
+		new DressDef { id = 10000, voiceId = 200, name = "いつもの服", info = "いつも着ている\\nお気に入りの服にゃ", line = "やっぱりこの服がおちつくにゃ" },
 		new DressDef { id = 10001, voiceId = 201, name = "セーラー服", info = "きりっとした\\nセーラー服にゃ", line = "セーラー服、にあってるかにゃ？" },
 		new DressDef { id = 10002, voiceId = 202, name = "ゆかた", info = "夏祭りにぴったりの\\nゆかたにゃ", line = "ゆかたでおまつりにいきたいにゃ" },
 		new DressDef { id = 10010, voiceId = 210, name = "みずぎ", info = "海にいきたくなる\\nみずぎにゃ", line = "ちょっとはずかしいにゃ…" },
@@ -90,9 +94,11 @@ public partial class GameServer
 		new ShopDef { paymentId = 5, paymentType = 3, itemType = 3, itemId = 1, itemNum = 5, price = 5, otoku = 1, name = "猫缶5個", comment = "猫缶が5個にゃ", category = "猫缶" },
 		new ShopDef { paymentId = 6, paymentType = 2, itemType = 4, itemId = 2, itemNum = 3, price = 200, name = "高級かつおぶし3個", comment = "ねこが長く\\nいてくれるにゃ", category = "ごはん" },
 		new ShopDef { paymentId = 7, paymentType = 3, itemType = 4, itemId = 3, itemNum = 3, price = 3, name = "最高級かつおぶし3個", comment = "ねこが大よろこび\\nするにゃ", category = "ごはん" },
+		new ShopDef { paymentId = 16, paymentType = 2, itemType = 6, itemId = 5, itemNum = 1, price = 100, size = 1, once = true, name = "リボン", comment = "かわいい\\nリボンにゃ", category = "アクセサリ" },
 		new ShopDef { paymentId = 8, paymentType = 2, itemType = 6, itemId = 1, itemNum = 1, price = 500, size = 1, once = true, name = "毛糸玉", comment = "ころころ転がる\\n毛糸玉にゃ", category = "アクセサリ" },
 		new ShopDef { paymentId = 9, paymentType = 3, itemType = 6, itemId = 2, itemNum = 1, price = 10, size = 2, once = true, name = "キャットタワー", comment = "高いところが\\n好きなねこに", category = "アクセサリ" },
 		new ShopDef { paymentId = 10, paymentType = 2, itemType = 6, itemId = 4, itemNum = 1, price = 300, size = 2, once = true, name = "ダンボール", comment = "ねこはみんな\\nダンボールが好き", category = "アクセサリ" },
+		new ShopDef { paymentId = 17, paymentType = 2, itemType = 7, itemId = 10000, itemNum = 1, price = 0, once = true, name = "いつもの服", comment = "この衣装は\\n特別に無料にゃ", category = "衣装" },
 		new ShopDef { paymentId = 11, paymentType = 2, itemType = 7, itemId = 10002, itemNum = 1, price = 800, once = true, name = "ゆかた", comment = "夏祭りにぴったりの\\nゆかたにゃ", category = "衣装" },
 		new ShopDef { paymentId = 12, paymentType = 3, itemType = 7, itemId = 10010, itemNum = 1, price = 20, once = true, name = "みずぎ", comment = "海にいきたくなる\\nみずぎにゃ", category = "衣装" },
 		new ShopDef { paymentId = 13, paymentType = 3, itemType = 5, itemId = 2, itemNum = 1, price = 30, once = true, name = "お部屋", comment = "お部屋がひとつ増えて\\n家猫の枠も増えるにゃ", category = "お部屋" },
@@ -149,7 +155,7 @@ public partial class GameServer
 			case "Camera/cameraInit": return Ok(CameraInit(p));
 			case "Collection/collectionInit": return Ok(CollectionInit(p));
 			case "Collection/getCatDetailData": return Ok(CatDetail(p, I("catID")));
-			case "Dress/init": return Ok(new Dictionary<string, object> { ["userDressData"] = p.dresses.Select(DressMap).ToList<object>() });
+			case "Dress/init": return Ok(new Dictionary<string, object> { ["userDressData"] = p.dresses.OrderBy(id => id).Select(DressMap).ToList<object>() });
 			case "DressUp/init": return Ok(DressUp(p, I("catID"), I("dressID")));
 			case "HouseCat/init": return Ok(new Dictionary<string, object> { ["UserHouseCatData"] = HouseCatList(p) });
 			case "HouseCat/regist": return Ok(HouseCatRegist(p, I("cat_id")));
@@ -369,6 +375,7 @@ public partial class GameServer
 			p.loginDay = today;
 			p.bell += 100;
 		}
+		if (p.foods.Count > 0 && p.placed.Count > 0 && !p.cats.Any(c => c.catId == LILIYA_CAT_ID)) p.cats.Add(NewCat(LILIYA_CAT_ID));
 		var visitors = Visitors(p);
 		foreach (var c in visitors) {
 			c.lastCame = Stamp();
