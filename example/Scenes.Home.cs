@@ -7,6 +7,7 @@ public static partial class Scenes {
 	static readonly (string name, UnityAction onClick)[] homeMenuButtons = {
 		("buttonCameraGacha", () => LoadDataBase<CameraGachaData>.Instance.cameraGachaInit()),
 		("buttonShop", () => LoadDataBase<ShopData>.Instance.shopInit(ShopMain.Mode.Shop, null)),
+		("buttonDress", () => GameObject.Find("homeMain").GetComponent<HomeMain>().setupPresentDress()),
 	};
 
 	static partial void HomeTables() {
@@ -34,7 +35,12 @@ public static partial class Scenes {
 			Button(list, "buttonClose", () => Object.Destroy(list));
 
 			home.homeBgPrefab.AddComponent<HomeBg>();
-			home.foodSpotPrefab.AddComponent<homeRefillFoodSpot>().refillDialogPrefab.AddComponent<RefillFoodDialog>();
+			// the spots stand in the room: touched through the main camera
+			var food = home.foodSpotPrefab.AddComponent<homeRefillFoodSpot>();
+			food.refillDialogPrefab.AddComponent<RefillFoodDialog>();
+			food.useUnityAssignedMainCamera = true;
+			home.smallAccessorySpotPrefab.AddComponent<homeAccessorySpot>().useUnityAssignedMainCamera = true;
+			home.largeAccessorySpotPrefab.AddComponent<homeAccessorySpot>().useUnityAssignedMainCamera = true;
 
 			// a cat: picParent (touch, collider, the shortcut menu), its picture with the accessories; the can button beside
 			var cat = home.catHomePrefab.transform;

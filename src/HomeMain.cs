@@ -106,6 +106,11 @@ public class HomeMain : SceneBase {
 		TutorialState.MENU_TO_DRESSUP, TutorialState.SELECT_DRESSUP_CAT, TutorialState.HOMECAT_START, TutorialState.HOMECAT_SELECT_BUTTON,
 	};
 
+	//置くもの・置き場を選ぶ段階はそのタッチでホームを読み直す: 次の段階は新しいホームが出す
+	static readonly TutorialState[] reloadingTutorial = {
+		TutorialState.SELECT_FOOD, TutorialState.PUT_FOOD, TutorialState.SELECT_PUT_ACCESSORY, TutorialState.PUT_ACCESSORY,
+	};
+
 	//次のホームの段階を出し, 終わったらPlayerPrefsに残して次へ
 	void startTutorial() {
 		TutorialState state = homeTutorial.FirstOrDefault(s => Tutorial.getEnable(s));
@@ -114,7 +119,9 @@ public class HomeMain : SceneBase {
 		}
 		Tutorial.Instantiate(tutorialPrefab, state, () => {
 			PlayerPrefs.SetInt(Tutorial.getPlayerPrefsString(state), 1);
-			startTutorial();
+			if (!reloadingTutorial.Contains(state)) {
+				startTutorial();
+			}
 		}, state == TutorialState.NADE_START ? TutorialCtrlState.TUTORIAL_SWIPE : TutorialCtrlState.TUTORIAL_SHOT);
 	}
 
@@ -162,6 +169,20 @@ public class HomeMain : SceneBase {
 				onSelect(cursor);
 			});
 		}
+	}
+
+	/// <summary>
+	/// きせかえ(プレゼントモード): ねこごとにカーソルを出し、選ばれたねこに着せる衣装のリストへ
+	/// </summary>
+	public void setupPresentDress() {
+		LoadDataBase<HomeData>.Instance.HomeMode = HomeData.Mode.PresentDress;
+		setupSingleShoot((cursor) => {
+			CatHome cat = cats.First(c => c.transform.position == cursor.transform.position);
+			LoadDataBase<DressData>.Instance.selectCatId = cat.catID;
+			LoadDataBase<DressData>.Instance.selectCatName = cat.catName;
+			LoadDataBase<HomeData>.Instance.HomeMode = HomeData.Mode.Default;
+			LoadDataBase<DressData>.Instance.dressInit(null);
+		});
 	}
 
 	//撮影から戻った

@@ -123,7 +123,7 @@ public class HomeTests {
 			Home();
 			var place = LoadDataBase<HomeData>.Instance.placeData.Last(p => p.sizeType == 3);
 			Assert.Null(SpriteAt<homeRefillFoodSpot>(place.worldPos));
-			Player.Tap("foodSpotPrefab");
+			Player.Tap("homeFoodSpot");
 			Assert.Equal("かつおぶしを補充するにゃ？", GameRun.Label("refillDialogPrefab/messageLabel"));
 			Assert.Equal("×10", GameRun.Label("refillDialogPrefab/countLabel"));
 			Player.Tap("buttonPrev");
@@ -158,7 +158,7 @@ public class HomeTests {
 		using (var run = new GameRun()) {
 			Home();
 			Choose("accessoryScrollItemFood002");
-			Player.Tap("foodSpotPrefab");
+			Player.Tap("homeFoodSpot");
 			Assert.True(GameRun.WaitUntil(() => LoadDataBase<HomeData>.Instance.foodData.Any(f => f.itemId == 2)));
 			AtHome();
 			var place = LoadDataBase<HomeData>.Instance.foodData.Single(f => f.itemId == 2).placeId;
@@ -171,11 +171,11 @@ public class HomeTests {
 	public void AnAccessoryChosenInThePlacingListGoesOnTheSpotTappedNextAndOnlyThen() {
 		using (var run = new GameRun()) {
 			Home(("Shop", "buyItem", "payment_id", "8"));	// a 毛糸玉 beside the first ボール
-			Player.Tap("smallAccessorySpotPrefab");
+			Player.Tap("smallAccessorySpot");
 			Player.Wait(10);
 			Assert.Empty(LoadDataBase<HomeData>.Instance.accessoryData);
 			Choose("accessoryScrollItemAccessory002");	// newest first: the ボール
-			Player.Tap("smallAccessorySpotPrefab");
+			Player.Tap("smallAccessorySpot");
 			Assert.True(GameRun.WaitUntil(() => LoadDataBase<HomeData>.Instance.accessoryData.Length == 1));
 			AtHome();
 			var put = LoadDataBase<HomeData>.Instance.accessoryData[0];
@@ -214,14 +214,14 @@ public class HomeTests {
 		using (var run = new GameRun()) {
 			Home();
 			Player.Tap("ButtonToggleMenu");
-			Assert.NotNull(Player.Find("menuButtonPrefab"));
+			Assert.NotNull(Player.Find("menuWindow"));
 			Player.Tap("ButtonToggleMenu");
 			Player.Wait(1);
-			Assert.Null(Player.Find("menuButtonPrefab"));
+			Assert.Null(Player.Find("menuWindow"));
 			// the album scene's code is not in the project: nothing leads back from it
 			foreach (var scene in new[] { "collection", "houseCat", "album" }) {
 				Player.Tap("ButtonToggleMenu");
-				Player.Tap("menuButtonPrefab/button" + char.ToUpper(scene[0]) + scene.Substring(1));
+				Player.Tap("menuWindow/button" + char.ToUpper(scene[0]) + scene.Substring(1));
 				Assert.True(GameRun.WaitUntil(() => Application.loadedLevelName == scene && GameObject.Find(scene + "Main") != null));
 				if (scene == "album") break;
 				LoadDataBase<HomeData>.Instance.homeInit();
