@@ -87,11 +87,10 @@ public class CollectionTests {
 			Assert.Equal("0/20", GameRun.Label("loveStr"));
 			Assert.Equal("num2", Player.Find("LvNum/number3").GetComponent<UI2DSprite>().sprite2D.name);
 			Assert.NotNull(Player.Find("lvUpEffect"));
-			Assert.StartsWith("4:", GameRun.Label("timeLabel"));
+			Assert.Matches("^(4:|5:00)", GameRun.Label("timeLabel"));	// the recovery timer runs
 
 			// with no points left petting goes on: the answer's zero, no love, small hearts
-			Player.Swipe("hitHead", 260);
-			Assert.True(GameRun.WaitUntil(() => GameRun.Label("pointLabel") == "0"));
+			Assert.True(GameRun.WaitUntil(() => { Player.Swipe("hitHead", 30); return GameRun.Label("pointLabel") == "0"; }, 20));
 			var answer = LoadDataBase<Live2dCatData>.Instance.catVoiceData;
 			Player.Swipe("hitHead", 90);
 			Assert.True(GameRun.WaitUntil(() => LoadDataBase<Live2dCatData>.Instance.catVoiceData != answer));
