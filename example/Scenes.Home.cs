@@ -7,7 +7,6 @@ public static partial class Scenes {
 	static readonly (string name, UnityAction onClick)[] homeMenuButtons = {
 		("buttonCameraGacha", () => LoadDataBase<CameraGachaData>.Instance.cameraGachaInit()),
 		("buttonShop", () => LoadDataBase<ShopData>.Instance.shopInit(ShopMain.Mode.Shop, null)),
-		("buttonDress", () => GameObject.Find("homeMain").GetComponent<HomeMain>().setupPresentDress()),
 	};
 
 	static partial void HomeTables() {
@@ -25,8 +24,10 @@ public static partial class Scenes {
 			var menu = Bare("ButtonToggleMenu", normal).AddComponent<ButtonToggleMenu>().menuButtonPrefab;
 			menu.AddComponent<CatSecondMenu>();
 			foreach (var b in homeMenuButtons) Button(menu, b.name, b.onClick);
-			// the menu's placing list (アクセ背景): its items and sort menu
+			// the menu's buttons that home itself answers: dress (cursors on the cats) and the placing list (アクセ背景)
+			Button(menu, "buttonDress", home.setupPresentDress);
 			Button(menu, "buttonLayoutChange", home.openAccessoryList);
+			// the placing list's items and sort menu
 			var list = home.accessoryListPrefab;
 			list.AddComponent<ScrollListView>();
 			var placing = list.AddComponent<AccessoryScrollList>();

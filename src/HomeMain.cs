@@ -23,7 +23,6 @@ public class HomeMain : SceneBase {
 	//ご飯を置く場所のサイズタイプ
 	const int FOOD_SIZE_TYPE = 3;
 
-	private UILabel canLabel;
 	private NadePoint nadePoint;
 	private List<CatHome> cats = new List<CatHome>();
 	private GameObject shortCutMenu;
@@ -41,8 +40,7 @@ public class HomeMain : SceneBase {
 
 		GameObject ui = Instantiate(homeUIPrefab) as GameObject;
 		ui.transform.SetParent(NGUIPanel.transform, false);
-		canLabel = ui.transform.FindChild("canLabel").GetComponent<UILabel>();
-		canLabel.GetComponent<LabelMonitor>().OnMonitorText += () => LoadDataBase<UserData>.Instance.status.can.ToString();
+		ui.transform.FindChild("canLabel").GetComponent<LabelMonitor>().OnMonitorText += () => LoadDataBase<UserData>.Instance.status.can.ToString();
 
 		nadePoint = (Instantiate(nadePointPrefab) as GameObject).GetComponent<NadePoint>();
 		updateNadePoint();
@@ -144,8 +142,7 @@ public class HomeMain : SceneBase {
 	}
 
 	public void setCanNum(int canNum) {
-		LoadDataBase<UserData>.Instance.status.can = canNum;
-		canLabel.text = canNum.ToString();
+		LoadDataBase<UserData>.Instance.status.can = canNum;	//ラベルはLabelMonitorが追う
 	}
 
 	public void updateNadePoint() {
