@@ -108,10 +108,10 @@ public static class Player {
 		var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
 		switch (words[0]) {
-			case "tap": Tap(words[1]); break;
-			case "type": Type(words[1], words.Length > 2 ? words[2] : ""); break;
-			case "swipe": Swipe(words[1], int.Parse(words[2])); break;
-			case "wait": Wait(int.Parse(words[1])); break;
+			case "tap" when words.Length > 1: Tap(words[1]); break;
+			case "type" when words.Length > 1: Type(words[1], words.Length > 2 ? words[2] : ""); break;
+			case "swipe" when words.Length > 2 && int.TryParse(words[2], out int frames): Swipe(words[1], frames); break;
+			case "wait" when words.Length > 1 && int.TryParse(words[1], out int frames): Wait(frames); break;
 			case "show": Console.Write(Show()); break;
 			case "quit": return false;
 			default: Console.WriteLine("commands: tap NAME, type NAME TEXT, swipe NAME FRAMES, wait FRAMES, show, quit"); break;

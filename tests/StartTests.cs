@@ -23,6 +23,11 @@ public class StartTests {
 
 			Player.Swipe("titleMain", 320);
 			Assert.Contains("素材を再DL", GameRun.Label("confirmPopupPrefab/messageLabel"));
+
+			// a command without its argument, or with a count that is no number, leaves the game running
+			Assert.True(Player.Command("tap"));
+			Assert.True(Player.Command("swipe titleMain"));
+			Assert.True(Player.Command("wait x"));
 		}
 	}
 
