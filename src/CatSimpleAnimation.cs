@@ -20,8 +20,10 @@ public class CatSimpleAnimation : MonoBehaviour {
 				catId = value;
 				spriteAnime = null;
 				Util.getBaseCatSprite(catId, (spriteList) => {
-					spriteAnime = spriteList;
-					timer = 0f;
+					if (catId == value) {
+						spriteAnime = spriteList;
+						timer = 0f;
+					}
 				});
 			}
 		}

@@ -12,7 +12,10 @@ public class UrlBanner : MonoBehaviour
 	public void SetParam(BannerData data)
 	{
 		bannerData = data;
-		OnEnable();
+		StopAllCoroutines();
+		if (gameObject.activeInHierarchy) {
+			OnEnable();
+		}
 	}
 
 	//非表示の間は読み込みが止まるので, 表示された時に読み込む
