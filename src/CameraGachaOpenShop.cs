@@ -24,7 +24,11 @@ public class CameraGachaOpenShop : MonoBehaviour
      * */
     public void openShop(VoidCallback cancelFunc, VoidCallback okFunk)
     {
-        InstantShop instantShop = gameObject.GetComponent<InstantShop>() ?? gameObject.AddComponent<InstantShop>();//決定後にお店を開いたとして調理
+        InstantShop instantShop = gameObject.GetComponent<InstantShop>();//決定後にお店を開いたとして調理
+        if (instantShop == null)
+        {
+            instantShop = gameObject.AddComponent<InstantShop>();
+        }
         instantShop.OpenShopWindow(itemWindowPrefab, cancelFunc, okFunk, 10);
 
     }

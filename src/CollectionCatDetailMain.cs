@@ -154,7 +154,7 @@ public class CollectionCatDetailMain : SceneBase
             Destroy(voiceWindow);
             voiceWindow = null;
         }
-        voiceWindow = Instantiate(profileWindowPrefab) as GameObject;
+        profileWindow = Instantiate(profileWindowPrefab) as GameObject;
 
         //セーブ完了音
         UtilSound.playVolumeSE(SEConst.SE_HEAL);

@@ -107,8 +107,8 @@ public class DBResult : IEnumerable {
 			else
 				try {
 					result = (TYPE)Convert.ChangeType(obj, typeof(TYPE));
-				} catch (InvalidCastException e) {
-						Debug.LogWarning("<key=" + key + ",type=" + obj.GetType() + ">\n" + e);
+				} catch (Exception e) {
+						Debug.LogWarning("<key=" + key + ",type=" + (obj == null ? "null" : obj.GetType().ToString()) + ">\n" + e);
 						result = defaultValue;
 				}
 			return result;
@@ -142,6 +142,8 @@ public class DBResult : IEnumerable {
 		// パース失敗の場合は自作エラーコードをいれる
 		dbResult = new Dictionary<string, object>();
 		dbResult["result_code"] = 506;
+		this.apiName = apiName;
+		postTable = post;
 	}
 
 	/// <summary>

@@ -53,7 +53,7 @@ public class DressUpData : LoadDataBase<DressUpData> {
 		param.Add( "uniqueID"	, SceneBase.UUID );
 		param.Add( "catID"	,catID );
 		param.Add( "dressID"	, dressID );
-		param.Add("nowTime", System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+		param.Add("nowTime", System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 		SceneBase.dbAccessor.loadStart( "init","DressUp",param,gotoDressUp );
 	}
 

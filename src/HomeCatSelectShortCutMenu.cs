@@ -24,7 +24,7 @@ public class HomeCatSelectShortCutMenu : MonoBehaviour {
 
 
 		var houseCatToggle = this.transform.FindChild ("buttonHouseCat").GetComponent<ButtonToggleHouseCat> ();
-		var catDatas = LoadDataBase<HomeData>.Instance.cameCatData;
+		var catDatas = new List<object>(LoadDataBase<HomeData>.Instance.cameCatData);
 		catDatas.AddRange (LoadDataBase<HomeData>.Instance.houseCatData);
 		var current = catDatas.Find(i => {
 			DBResult d = new DBResult(i as IDictionary<string, object>);  

@@ -97,7 +97,7 @@ public class HomeData : LoadDataBase<HomeData> {
 
         var param = new Hashtable();
         param.Add("uniqueID", SceneBase.UUID);
-        param.Add("nowTime", System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+        param.Add("nowTime", System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 
         SceneBase.dbAccessor.loadStart("init", "Home", param, gotoHome);
     }
@@ -216,7 +216,7 @@ public class HomeData : LoadDataBase<HomeData> {
 
         var param = new Hashtable();
         param.Add("uniqueID", SceneBase.UUID);
-        param.Add("nowTime", System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+        param.Add("nowTime", System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 
         SceneBase.dbAccessor.loadStart("init", "Home", param, (res) =>
         {

@@ -58,7 +58,7 @@ public class Pager : MonoBehaviour {
 	}
 
 	public bool lastPage() {
-		return getNowPage() == getNumPage()-1;
+		return getNowPage() >= getNumPage()-1;
 	}
 
 	public void toPrevPage() {
@@ -78,7 +78,7 @@ public class Pager : MonoBehaviour {
 	}
 
 	private bool validNowPage(int now) {
-		return 0<=now && now<getNumPage();
+		return 0<=now && (now<getNumPage() || now==0);
 	}
 
 	// Utility

@@ -115,6 +115,7 @@ public class RequestQueue {
 	public void retry() {
 		if( errorRequest.Count > 0 ) {
 			Hashtable request = errorRequest[0];
+			errorRequest.RemoveAt(0);
 			push(request);
 		}
 	}

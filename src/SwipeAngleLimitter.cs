@@ -77,6 +77,10 @@ public class SwipeAngleLimitter : MonoBehaviour
 		{
 			cachedMovementValue = new Vector2(0f, maxMovementPower);
 		}
+		else if (targetScrollView.movement == UIScrollView.Movement.Unrestricted)
+		{
+			cachedMovementValue = new Vector2(maxMovementPower, maxMovementPower);
+		}
 		cachedMovement = targetScrollView.movement;
 		targetScrollView.movement = UIScrollView.Movement.Custom;
 		targetScrollView.customMovement = cachedMovementValue;
@@ -112,7 +116,7 @@ public class SwipeAngleLimitter : MonoBehaviour
 		Vector3 dir = (apfterMousePos -_preMousePos).normalized;
 
 		//コントロール方向取る
-		if (cachedMovement == UIScrollView.Movement.Horizontal)
+		if (cachedMovement != UIScrollView.Movement.Vertical)
 		{
 			var angleRateRight = Vector2.Angle(dir, Vector2.right);
 			var angleRateLeft = Vector2.Angle(dir, -Vector2.right);
@@ -123,7 +127,7 @@ public class SwipeAngleLimitter : MonoBehaviour
 			}
 		}
 		
-		if (cachedMovement == UIScrollView.Movement.Vertical)
+		if (cachedMovement != UIScrollView.Movement.Horizontal)
 		{
 			var angleRateUp = Vector2.Angle(dir, Vector2.up);
 			var angleRateDown = Vector2.Angle(dir, -Vector2.up);

@@ -43,6 +43,13 @@ public class UserCatNameInputConfirmWindow : MonoBehaviour
 		{
 			this.SendInputUserCatName(this.userCatName.text, (success) => {
 				
+				// 付けられなかったら入力に戻す
+				if (!success)
+				{
+					Exit();
+					return;
+				}
+				
 				// 反応結果
 				CatIconDialog dialog = CatIconDialog.Popup(this.resultWindowPrefab, catId, "名前をつけたにゃ", userCatName.text, DialogPopup.Type.OK);
 				dialog.OnAgreeEvent += OnYes;

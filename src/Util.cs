@@ -177,6 +177,7 @@ public class Util
 
 		string assetName = tex.name;
 		assetName = assetName.Replace("cat_icon_m_", string.Empty);
+		assetName = assetName.Replace("cat_face_m_", string.Empty);
 		retCatId = int.Parse(assetName);
 
 		return retCatId;
@@ -843,13 +844,13 @@ public class Util
 		for (int i=0; i<bufs.Length; i++)
 		{
 			if(i==0) {
-				string[] words = bufs[i].Split(new char[]{' '});
+				string[] words = bufs[i].Trim().Split(new char[]{' '});
 				ver += words[words.Length-1]+'.';
 			} else {
 				ver += bufs[i];
 			}
 		}
-		ret = float.Parse(ver);
+		ret = float.Parse(ver, System.Globalization.CultureInfo.InvariantCulture);
 		return ret;
 	}
 

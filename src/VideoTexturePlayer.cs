@@ -35,7 +35,7 @@ public class VideoTexturePlayer : MonoBehaviour{
         vt.load();
     }
 
-    void Destroy() {
+    void OnDestroy() {
         VideoTexture vt = VTP.videoTextures[videoInstanceIndex];
         if (vt != null) {
             vt.IsPaused = true;

@@ -70,6 +70,7 @@ public class homeShootController : MonoBehaviour {
 		}
 		this.shootRenderTexture = renderTexture;
 		this.shootRenderCamera.targetTexture = renderTexture;
+		this.transform.FindDeepChild("RenderCube").gameObject.renderer.material.mainTexture = renderTexture;
 	}
 
 	void Update()
@@ -120,6 +121,10 @@ public class homeShootController : MonoBehaviour {
 		int height = this.shootRenderTexture.height;
 
 		RenderTexture.active = this.shootRenderTexture;
+		if (this._shootSprite != null) {
+			Destroy(this._shootSprite.texture);
+			Destroy(this._shootSprite);
+		}
 		var texture = new Texture2D (width, height, TextureFormat.RGB24, false);
 		texture.ReadPixels (new Rect (0, 0, width, height), 0, 0);
 		texture.Apply ();

@@ -44,11 +44,14 @@ public class CollectionTests {
 			Player.Wait(1);
 			Assert.Equal("ねこ山みけ子", GameRun.Label("profilePlate/castNameLabel"));
 			Assert.Equal("02月22日", GameRun.Label("profilePlate/birthDayLabel"));
-			Player.Tap("buttonClose");
 
+			// the voice list opens with the profile still up
 			Player.Tap("buttonVoice");
 			Player.Wait(1);
 			Assert.Equal("あいさつ", GameRun.Label("categoryNameLabel"));
+			Player.Tap("buttonClose");
+			Player.Wait(1);
+			Assert.Null(Player.Find("profilePlate"));
 			var serifs = Object.FindObjectsOfType<VoiceScrollItem>().Select(i => i.transform.Find("serifLabel").GetComponent<UILabel>().text).ToList();
 			Assert.Contains("あたま、もっとなでてにゃ", serifs);
 			Assert.Contains("なかよしLv2", serifs);		// not yet heard: its hint

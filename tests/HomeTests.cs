@@ -65,6 +65,7 @@ public class HomeTests {
 			Assert.NotNull(Player.Find("shortCutMenu/buttonCollection"));
 			Assert.NotNull(Player.Find("shortCutMenu/buttonDressList"));
 			Assert.NotNull(Player.Find("shortCutMenu/buttonHouseCat"));
+			Assert.Equal(2, LoadDataBase<HomeData>.Instance.cameCatData.Count);	// the house cat is not added to the visitors
 
 			var log = new StringWriter();
 			var console = Console.Out;

@@ -35,6 +35,9 @@ public class PhotoTests {
 			Player.Tap("homeSelectCursor");
 			Assert.Equal("アルバムに保存したにゃ！", Shoot());
 			Assert.NotEmpty(PlayerPrefs.GetString("photo_1", ""));
+			// the preview shows the shot's own render texture
+			var shooter = Object.FindObjectsOfType<homeShootController>()[0];
+			Assert.Same(shooter.shootRenderCamera.targetTexture, shooter.transform.FindDeepChild("RenderCube").gameObject.renderer.material.mainTexture);
 			Player.Tap("button_type_OK_WITH_SHARE/buttonNo");
 			Assert.Equal("#りりとも #ねこさば ", SocialConnector.text);
 			Assert.Equal(album.PHOTO_LOCAL_CACHE_PATH, SocialConnector.imagePath);

@@ -48,10 +48,15 @@ public class ProtocolTests {
 		var result = new DBResult(new Dictionary<string, object> {
 			{ "long", 7L }, { "text", "12" }, { "kind", 2L }, { "unknownKind", 9L },
 			{ "nest", new Dictionary<string, object> { { "name", "みけ" } } },
+			{ "none", null }, { "word", "abc" }, { "huge", "99999999999" },
 		});
 		Assert.Equal(7, result.getValue("long", 0));
 		Assert.Equal(12, result.getValue("text", 0));
 		Assert.Equal(-1, result.getValue("missing", -1));
+		// a null, a word or a too large number asked for as an int: the default
+		Assert.Equal(-1, result.getValue("none", -1));
+		Assert.Equal(-1, result.getValue("word", -1));
+		Assert.Equal(-1, result.getValue("huge", -1));
 		Assert.Equal(Sample.B, result.getEnumValue("kind", Sample.A));
 		Assert.Equal(Sample.A, result.getEnumValue("unknownKind", Sample.A));
 		Assert.Equal(Sample.A, result.getEnumValue("missing", Sample.A));
@@ -85,7 +90,10 @@ public class ProtocolTests {
 		queue.setRequestError(Request("failed"));
 		queue.retry();
 		Assert.Equal("failed", queue.front["API_NAME"]);
-		Assert.Equal(1, queue.errorCount);
+		Assert.Equal(0, queue.errorCount);
+		queue.pop();
+		queue.retry();
+		Assert.True(queue.empty);
 	}
 
 	[Fact]
