@@ -51,7 +51,7 @@ public class CatProfileWindow : MonoBehaviour
 				Util.getRewardSprite((loadSprite) =>
 				 	{
 				 		accessoryIcon.nextSprite = loadSprite;
-				 	}, 6, catData.playedAccessories[i].accessory_id, "s");
+				 	}, (int)RewardTypeConst.REWARD_TYPE_ACCESSORY, catData.playedAccessories[i].accessory_id, "s");
 			}
 		}
 

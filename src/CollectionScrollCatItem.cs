@@ -25,8 +25,8 @@ public class CollectionScrollCatItem : MonoBehaviour
     public static GameObject CreateScrollCatItem( GameObject prefab, CollectionCatData catData )
     {
         var result = Instantiate(prefab) as GameObject;
-        var component = result.GetComponent<CollectionScrollCatItem>();
-        component.catData = catData;
+        var scrollItem = result.GetComponent<CollectionScrollCatItem>();
+        scrollItem.catData = catData;
         //labels
         var nameLabel = result.transform.FindChild("nameLabel").gameObject.GetComponent<UILabel>();
         var catIcon = result.transform.FindChild("catIcon").gameObject;
@@ -41,19 +41,19 @@ public class CollectionScrollCatItem : MonoBehaviour
             var sprite = catIcon.GetComponent<UI2DSprite>();
             Util.getRewardSprite((loadSprite)=>{
                 sprite.nextSprite = loadSprite;
-            }, 9, catData.catId, "s");
+            }, (int)RewardTypeConst.REWARD_TYPE_CAT, catData.catId, "s");
 
             dateLabel.text = DateTime.Parse(catData.lastCameTime).ToString("yyyy/MM/dd");
 
             lvLabel.text = "Lv " + catData.loveLv.ToString();
-            normalBG.sprite2D = component.normalSprite;
+            normalBG.sprite2D = scrollItem.normalSprite;
         }
         else
         {
             nameLabel.text = "???";
             dateLabel.text = "???";
             lvLabel.text = string.Empty;
-            normalBG.nextSprite = component.disableSprite;
+            normalBG.nextSprite = scrollItem.disableSprite;
         }
 
         var newIcon = result.transform.FindChild("newIcon").gameObject;

@@ -10,29 +10,27 @@ public class CompleteDialog : MonoBehaviour
 
 	public static CompleteDialog PopupCompleteDialog(GameObject dialogPrefab, ShopDB.DATA_SHOP shopData)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(dialogPrefab) as GameObject;
-		CompleteDialog dialog = gameObject.GetComponent<CompleteDialog>();
-		string str = shopData.item_name + "\n購入したにゃ";
-		dialog.transform.FindChild("messageLabel").GetComponent<UILabel>().text = str;
-		int num = shopData.item_id;
-		if (shopData.item_type == 2)
+		GameObject dialogObject = UnityEngine.Object.Instantiate(dialogPrefab) as GameObject;
+		CompleteDialog dialog = dialogObject.GetComponent<CompleteDialog>();
+		dialog.transform.FindChild("messageLabel").GetComponent<UILabel>().text = shopData.item_name + "\n購入したにゃ";
+		int iconId = shopData.item_id;
+		if (shopData.item_type == (int)RewardTypeConst.REWARD_TYPE_GOLDBELL)
 		{
-			num = Mathf.Min(4, num);
+			iconId = Mathf.Min(4, iconId);
 		}
 		UI2DSprite iconSprite = dialog.transform.FindDeepChild("icon").GetComponent<UI2DSprite>();
 		Util.getRewardSprite(delegate(Sprite loadSprite)
 		{
 			iconSprite.nextSprite = loadSprite;
-		}, shopData.item_type, num, "s");
-		bool flag = CompleteDialog.ShowItemCount(shopData);
-		dialog.transform.FindDeepChild("countBG").gameObject.SetActive(flag);
-		if (flag)
+		}, shopData.item_type, iconId, "s");
+		bool showCount = CompleteDialog.ShowItemCount(shopData);
+		dialog.transform.FindDeepChild("countBG").gameObject.SetActive(showCount);
+		if (showCount)
 		{
-			string text = "×" + LoadDataBase<UserData>.Instance.status.GetHasCount(shopData.item_type, shopData.item_id);
-			dialog.transform.FindDeepChild("countLabel").GetComponent<UILabel>().text = text;
+			dialog.transform.FindDeepChild("countLabel").GetComponent<UILabel>().text = "×" + LoadDataBase<UserData>.Instance.status.GetHasCount(shopData.item_type, shopData.item_id);
 		}
-		SimpleButton component = dialog.transform.FindDeepChild("buttonYes").GetComponent<SimpleButton>();
-		component.onClickEvent.AddListener(delegate
+		SimpleButton yesButton = dialog.transform.FindDeepChild("buttonYes").GetComponent<SimpleButton>();
+		yesButton.onClickEvent.AddListener(delegate
 		{
 			if (dialog.OnYesClickEvent != null)
 			{
@@ -64,12 +62,12 @@ public class CompleteDialog : MonoBehaviour
 
 	private static bool ShowItemCount(ShopDB.DATA_SHOP shopData)
 	{
-		int[] source = new int[]
+		int[] countedTypes = new int[]
 		{
-			1,
-			2,
-			3
+			(int)RewardTypeConst.REWARD_TYPE_BELL,
+			(int)RewardTypeConst.REWARD_TYPE_GOLDBELL,
+			(int)RewardTypeConst.REWARD_TYPE_CAN
 		};
-		return source.Any((int i) => i == shopData.item_type) || (shopData.item_type == 4 && shopData.item_id != 1);
+		return countedTypes.Any((int i) => i == shopData.item_type) || (shopData.item_type == (int)RewardTypeConst.REWARD_TYPE_ITEM && shopData.item_id != 1);
 	}
 }

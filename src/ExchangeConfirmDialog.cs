@@ -21,12 +21,12 @@ public class ExchangeConfirmDialog : MonoBehaviour
 
 	private static bool ShowItemCount(ShopDB.DATA_SHOP shopData)
 	{
-		int[] source = new int[]
+		int[] countedTypes = new int[]
 		{
-			1,
-			2,
-			3
+			(int)RewardTypeConst.REWARD_TYPE_BELL,
+			(int)RewardTypeConst.REWARD_TYPE_GOLDBELL,
+			(int)RewardTypeConst.REWARD_TYPE_CAN
 		};
-		return source.Any((int i) => i == shopData.item_type) || (shopData.item_type == 4 && shopData.item_id != 1);
+		return countedTypes.Any((int i) => i == shopData.item_type) || (shopData.item_type == (int)RewardTypeConst.REWARD_TYPE_ITEM && shopData.item_id != 1);
 	}
 }

@@ -9,7 +9,7 @@ public class HouseCatSelectableItem : MonoBehaviour
 	public Sprite disableSprite;
 	public Sprite deleteSprite;
 	
-	int assingedCatId;
+	int assignedCatId;
 	
 	private void SetupView(int catId)
 	{
@@ -40,7 +40,7 @@ public class HouseCatSelectableItem : MonoBehaviour
 			else
 			{
 				buttonSprite.nextSprite = this.deleteSprite;
-				Action confrimDeleteDialog = () => {
+				Action confirmDeleteDialog = () => {
 					var dialog = CatIconDialog.Popup(
 						this.confirmDialogPrefab, 
 						catId, 
@@ -49,8 +49,8 @@ public class HouseCatSelectableItem : MonoBehaviour
 						DialogPopup.Type.IIE_HAI);
 					dialog.OnAgreeEvent += () => DeleteHouseCat(catId);
 				};
-				buttonComp.onClickEvent.AddListener(() => confrimDeleteDialog());
-				iconButton.onClickEvent.AddListener(() => confrimDeleteDialog());
+				buttonComp.onClickEvent.AddListener(() => confirmDeleteDialog());
+				iconButton.onClickEvent.AddListener(() => confirmDeleteDialog());
 			}
 		}
 		else if (catId == 0)
@@ -63,7 +63,7 @@ public class HouseCatSelectableItem : MonoBehaviour
 			icon.color = Color.white;
 			Util.getRewardSprite((loadSprite) => {
 				icon.nextSprite = loadSprite;
-			}, 8, 0);
+			}, (int)RewardTypeConst.REWARD_TYPE_HOUSECAT, 0);
 			
 			buttonSprite.nextSprite = this.disableSprite;
 			buttonComp.EnableButton = false;
@@ -89,7 +89,7 @@ public class HouseCatSelectableItem : MonoBehaviour
 	{
 		Debug.Log(gameObject.transform.parent.name + "#" + gameObject.name + " : Start().");
 			
-		this.SetupView(this.assingedCatId);
+		this.SetupView(this.assignedCatId);
 	}
 	
 	public static void Setup(GameObject gameObject, int catId)
@@ -97,7 +97,7 @@ public class HouseCatSelectableItem : MonoBehaviour
 		var selectableItem = gameObject.GetComponent<HouseCatSelectableItem>();
 		if (selectableItem != null)
 		{
-			selectableItem.assingedCatId = catId;
+			selectableItem.assignedCatId = catId;
 		}
 	}
 	

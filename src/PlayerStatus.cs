@@ -255,7 +255,7 @@ public class PlayerStatus{
                 return goldBell;
             case (int)GiftData.GiftType.CAN:
                 return can;
-            case 4:
+            case (int)GiftData.GiftType.ITEM:
                 switch (itemId)
                 {
                     case 1:

@@ -20,57 +20,57 @@ public class ShopItem : SimpleButton
 
 	public static ShopItem CreateShopScrollItem(GameObject prefab, ShopDB.DATA_SHOP itemData)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
-		ShopItem component = gameObject.GetComponent<ShopItem>();
-		component.InitItem(itemData);
-		return component;
+		GameObject itemObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		ShopItem shopItem = itemObject.GetComponent<ShopItem>();
+		shopItem.InitItem(itemData);
+		return shopItem;
 	}
 
 	public void InitItem(ShopDB.DATA_SHOP itemData)
 	{
 		this.DataShopItem = itemData;
 		this.SetBackBoardSprite(itemData);
-		GameObject gameObject = base.transform.FindChild("titleLabel").gameObject;
-		gameObject.GetComponent<UILabel>().text = itemData.category_title;
-		gameObject.SetActive(!itemData.is_bought);
-		GameObject gameObject2 = base.transform.FindChild("sizeLabel").gameObject;
-		UILabel component = gameObject2.GetComponent<UILabel>();
-		gameObject2.SetActive(!itemData.is_bought);
+		GameObject titleLabel = base.transform.FindChild("titleLabel").gameObject;
+		titleLabel.GetComponent<UILabel>().text = itemData.category_title;
+		titleLabel.SetActive(!itemData.is_bought);
+		GameObject sizeLabelObject = base.transform.FindChild("sizeLabel").gameObject;
+		UILabel sizeLabel = sizeLabelObject.GetComponent<UILabel>();
+		sizeLabelObject.SetActive(!itemData.is_bought);
 		if (itemData.itemSize == 1)
 		{
-			component.text = "S";
-			component.color = new Color(0.30588236f, 0.6156863f, 1f);
+			sizeLabel.text = "S";
+			sizeLabel.color = new Color(0.30588236f, 0.6156863f, 1f);
 		}
 		else if (itemData.itemSize == 2)
 		{
-			component.text = "L";
-			component.color = new Color(1f, 0.44313726f, 0.17254902f);
+			sizeLabel.text = "L";
+			sizeLabel.color = new Color(1f, 0.44313726f, 0.17254902f);
 		}
 		else
 		{
-			component.text = string.Empty;
+			sizeLabel.text = string.Empty;
 		}
 		base.transform.FindChild("itemNameLabel").gameObject.GetComponent<UILabel>().text = itemData.item_name;
 		base.transform.FindChild("introduceLabel").gameObject.GetComponent<UILabel>().text = itemData.item_comment;
-		GameObject gameObject3 = base.transform.FindChild("priceLabel").gameObject;
-		GameObject gameObject4 = base.transform.FindChild("goldPriceLabel").gameObject;
-		GameObject gameObject5 = base.transform.FindChild("sprBell").gameObject;
-		GameObject gameObject6 = base.transform.FindChild("sprBellGold").gameObject;
+		GameObject priceLabel = base.transform.FindChild("priceLabel").gameObject;
+		GameObject goldPriceLabel = base.transform.FindChild("goldPriceLabel").gameObject;
+		GameObject bellIcon = base.transform.FindChild("sprBell").gameObject;
+		GameObject goldBellIcon = base.transform.FindChild("sprBellGold").gameObject;
 		if (!itemData.is_bought)
 		{
-			gameObject3.GetComponent<UILabel>().text = itemData.item_price.ToString();
-			gameObject4.GetComponent<UILabel>().text = itemData.item_price.ToString();
-			gameObject3.SetActive(itemData.payment_type == 2);
-			gameObject5.SetActive(itemData.payment_type == 2);
-			gameObject4.SetActive(itemData.payment_type == 3);
-			gameObject6.SetActive(itemData.payment_type == 3);
+			priceLabel.GetComponent<UILabel>().text = itemData.item_price.ToString();
+			goldPriceLabel.GetComponent<UILabel>().text = itemData.item_price.ToString();
+			priceLabel.SetActive(itemData.payment_type == 2);
+			bellIcon.SetActive(itemData.payment_type == 2);
+			goldPriceLabel.SetActive(itemData.payment_type == 3);
+			goldBellIcon.SetActive(itemData.payment_type == 3);
 		}
 		else
 		{
-			gameObject3.SetActive(false);
-			gameObject4.SetActive(false);
-			gameObject5.SetActive(false);
-			gameObject6.SetActive(false);
+			priceLabel.SetActive(false);
+			goldPriceLabel.SetActive(false);
+			bellIcon.SetActive(false);
+			goldBellIcon.SetActive(false);
 		}
 		base.transform.FindChild("purchased").gameObject.SetActive(itemData.is_bought);
 		this.iconSprite = base.transform.FindChild("item").GetComponent<UI2DSprite>();
@@ -91,15 +91,15 @@ public class ShopItem : SimpleButton
 			UIScrollView scrollView = base.gameObject.GetComponent<UIDragScrollView>().scrollView;
 			if (scrollView.panel.IsVisible(base.gameObject.transform.position))
 			{
-				int num = this.DataShopItem.item_id;
-				if (this.DataShopItem.item_type == 2)
+				int iconId = this.DataShopItem.item_id;
+				if (this.DataShopItem.item_type == (int)RewardTypeConst.REWARD_TYPE_GOLDBELL)
 				{
-					num = Mathf.Min(4, num);
+					iconId = Mathf.Min(4, iconId);
 				}
 				Util.getRewardSprite(delegate(Sprite sp)
 				{
 					this.iconSprite.nextSprite = sp;
-				}, this.DataShopItem.item_type, num, "s");
+				}, this.DataShopItem.item_type, iconId, "s");
 				this.iconLoadStart = true;
 			}
 		}
@@ -107,14 +107,14 @@ public class ShopItem : SimpleButton
 
 	private void SetBackBoardSprite(ShopDB.DATA_SHOP itemData)
 	{
-		UI2DSprite component = base.transform.FindChild("backGround").GetComponent<UI2DSprite>();
+		UI2DSprite backGround = base.transform.FindChild("backGround").GetComponent<UI2DSprite>();
 		if (itemData.is_bought)
 		{
-			component.nextSprite = this.boughtBackboardSprite;
+			backGround.nextSprite = this.boughtBackboardSprite;
 		}
 		else
 		{
-			component.nextSprite = this.backBoardSpriteList[itemData.item_type - 1];
+			backGround.nextSprite = this.backBoardSpriteList[itemData.item_type - 1];
 		}
 	}
 }

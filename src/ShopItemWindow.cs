@@ -43,9 +43,9 @@ public class ShopItemWindow : MonoBehaviour
 		}
 	}
 
-	private void SetTabStat(GameObject obj)
+	private void SetTabStat(GameObject tabButton)
 	{
-		obj.SetActive(this.selectTab == obj.name);
+		tabButton.SetActive(this.selectTab == tabButton.name);
 	}
 
 	public static int[] getItemTypeArrayFromTabType(string tabGameObjectName)

@@ -47,7 +47,7 @@ public class UserCatNameInputResultWindow : MonoBehaviour
 			(Sprite sp) => {
 				this.catImage.sprite2D = sp;
 		},
-		9,
+		(int)RewardTypeConst.REWARD_TYPE_CAT,
 		this.catId,
 		"s");
 	}

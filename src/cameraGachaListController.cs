@@ -52,7 +52,7 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 	//起動時の処理
 	void Awake()
 	{
-		// simpleton に対する処理
+		// singleton に対する処理
 		this.InstanceCheckOnAwake();
 	}
 	
@@ -120,22 +120,22 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 		}
 		
 		
-		foreach( GameObject obj in this._itemDataObj )
+		foreach( GameObject itemObj in this._itemDataObj )
 		{
 			idx = (int)(posY / oneSpaceHeight);
 			if( idx >= total )
 			{
-				obj.SetActive( false );
+				itemObj.SetActive( false );
 			}
 			else
 			{
-				obj.transform.localPosition = new Vector3( 0.0f, -(idx * oneSpaceHeight), 0.0f );
-				cameraGachaListItem item  = obj.GetComponent<cameraGachaListItem>();
+				itemObj.transform.localPosition = new Vector3( 0.0f, -(idx * oneSpaceHeight), 0.0f );
+				cameraGachaListItem item  = itemObj.GetComponent<cameraGachaListItem>();
 				if( item != null )
 				{
 					item.setData( idx );
 				}
-				obj.SetActive( true );
+				itemObj.SetActive( true );
 			}
 			
 			
@@ -157,24 +157,24 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 		
 		for( int i = 0 ; i < _poolObjMax ; i++ )
 		{
-			GameObject	obj;
+			GameObject	itemObj;
 			
-			obj = (GameObject)Instantiate( itemDataPrefab );
-			obj.transform.parent = parentObj.transform;
-			obj.transform.localPosition = Vector3.zero;
-			obj.transform.localScale = Vector3.one;
+			itemObj = (GameObject)Instantiate( itemDataPrefab );
+			itemObj.transform.parent = parentObj.transform;
+			itemObj.transform.localPosition = Vector3.zero;
+			itemObj.transform.localScale = Vector3.one;
 			
-			_itemDataObj.Add( obj );
+			_itemDataObj.Add( itemObj );
 		}
 	}
 	
 	public void destroyItemObj()
 	{
-		foreach( GameObject obj in _itemDataObj )
+		foreach( GameObject itemObj in _itemDataObj )
 		{
-			if( obj != null )
+			if( itemObj != null )
 			{
-				DestroyObject( obj );
+				DestroyObject( itemObj );
 			}
 		}
 		
@@ -208,21 +208,21 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 		
 		_itemImageList.Add(new CAMERA_GACHA_IMAGE_DATA(imageId,null,true));
 			
-		Util.getRewardSprite(Sp=>{
-				int	result_cat_id = Util.getIdFromResultCatSprite(Sp.texture);
+		Util.getRewardSprite(sprite=>{
+				int	result_cat_id = Util.getIdFromResultCatSprite(sprite.texture);
 				bool	fAdd = false;
 				foreach(CAMERA_GACHA_IMAGE_DATA v in _itemImageList){
 					if(v.cat_id == result_cat_id){
-						v.image = Sp;
+						v.image = sprite;
 						v.fLoad = false;
 						fAdd = true;
 						break;
 					}
 		}
 		if(fAdd == false){
-			_itemImageList.Add(new CAMERA_GACHA_IMAGE_DATA(imageId,Sp));
+			_itemImageList.Add(new CAMERA_GACHA_IMAGE_DATA(imageId,sprite));
 		}
-		},9,
+		},(int)RewardTypeConst.REWARD_TYPE_CAT,
 		imageId,"s");
 		return null;		
 	}
