@@ -7,15 +7,15 @@ public class AccessoryScrollItem : SimpleButton
 {
     public static GameObject CreateAccessoryScrollItem(GameObject prefab, HomeData.Mode mode, int itemId, string name)
     {
-        GameObject obj = Instantiate(prefab) as GameObject;
-        obj.name = name;
-        AccessoryScrollItem scrollItem = obj.GetComponent<AccessoryScrollItem>();
+        GameObject itemObject = Instantiate(prefab) as GameObject;
+        itemObject.name = name;
+        AccessoryScrollItem scrollItem = itemObject.GetComponent<AccessoryScrollItem>();
         bool food = mode == HomeData.Mode.SetFood;
         int itemType = (int)(food ? GiftData.GiftType.ITEM : GiftData.GiftType.ACCESSORY);
 
-        obj.transform.FindChild("itemNameLabel").GetComponent<UILabel>().text = Util.getItemName(itemType, itemId);
+        itemObject.transform.FindChild("itemNameLabel").GetComponent<UILabel>().text = Util.getItemName(itemType, itemId);
 
-        UI2DSprite sprite = obj.transform.FindChild("item").GetComponent<UI2DSprite>();
+        UI2DSprite sprite = itemObject.transform.FindChild("item").GetComponent<UI2DSprite>();
         if (food) {
             Util.getRewardSprite((loadSprite) => { sprite.nextSprite = loadSprite; }, itemType, itemId, "s");
         } else {
@@ -24,8 +24,8 @@ public class AccessoryScrollItem : SimpleButton
 
         // 手持ち数(普通のかつおぶしはいくつでも使える)
         int count = LoadDataBase<UserData>.Instance.status.GetHasCount(itemType, itemId);
-        obj.transform.FindChild("countLabel").GetComponent<UILabel>().text = "×" + count;
-        obj.transform.FindChild("countLabel").gameObject.SetActive(food && itemId != 1);
+        itemObject.transform.FindChild("countLabel").GetComponent<UILabel>().text = "×" + count;
+        itemObject.transform.FindChild("countLabel").gameObject.SetActive(food && itemId != 1);
         scrollItem.EnableButton = !food || itemId == 1 || count > 0;
 
         scrollItem.onClickEvent.AddListener(() =>
@@ -35,6 +35,6 @@ public class AccessoryScrollItem : SimpleButton
             LoadDataBase<HomeData>.Instance.homeInit();
         });
 
-        return obj;
+        return itemObject;
     }
 }

@@ -60,10 +60,10 @@ public class CameraGachaListData: LoadDataBase<CameraGachaListData> {
 		this.catDataList = new List<CAMERA_GACHA_LIST_ITEM_DATA>();
 		foreach (var cat_data in DataCamera) {
 
-			CAMERA_GACHA_LIST_ITEM_DATA technique_item = new CAMERA_GACHA_LIST_ITEM_DATA();
-			technique_item.cat_data = new DB_LIST_DATA_CAT(cat_data);
+			CAMERA_GACHA_LIST_ITEM_DATA listItem = new CAMERA_GACHA_LIST_ITEM_DATA();
+			listItem.cat_data = new DB_LIST_DATA_CAT(cat_data);
 
-			catDataList.Add(technique_item);
+			catDataList.Add(listItem);
 		}
 
 

@@ -6,19 +6,19 @@ public class DressScrollItem : SimpleButton
 
     public static GameObject CreateDressScrollItem(GameObject prefab, DRESS_DATA dressData)
     {
-        GameObject obj = Instantiate(prefab) as GameObject;
-        DressScrollItem scrollItem = obj.GetComponent<DressScrollItem>();
+        GameObject itemObj = Instantiate(prefab) as GameObject;
+        DressScrollItem scrollItem = itemObj.GetComponent<DressScrollItem>();
 
         // ニャーす短説明記述
-        UILabel itemNameLabel = obj.transform.FindChild("itemNameLabel").gameObject.GetComponent<UILabel>();
+        UILabel itemNameLabel = itemObj.transform.FindChild("itemNameLabel").gameObject.GetComponent<UILabel>();
         itemNameLabel.text = dressData.name;
 
-        UILabel introduceLabel = obj.transform.FindChild("introduceLabel").gameObject.GetComponent<UILabel>();
+        UILabel introduceLabel = itemObj.transform.FindChild("introduceLabel").gameObject.GetComponent<UILabel>();
         introduceLabel.text = dressData.detailText;
 
-        obj.transform.FindChild("smallSizeIcon").gameObject.SetActive(false);
+        itemObj.transform.FindChild("smallSizeIcon").gameObject.SetActive(false);
 
-        GameObject itemIcon = obj.transform.FindChild("item").gameObject;
+        GameObject itemIcon = itemObj.transform.FindChild("item").gameObject;
         UI2DSprite sprite = itemIcon.GetComponent<UI2DSprite>();
         Util.getDressSprite(dressData.dressId, (loadSprite) => {
             sprite.nextSprite = loadSprite;
@@ -35,6 +35,6 @@ public class DressScrollItem : SimpleButton
             );
         });
 
-        return obj;
+        return itemObj;
     }
 }

@@ -41,13 +41,13 @@ public class ScrollListView : MonoBehaviour
 	{
 		get
 		{
-			bool flag = false;
-			SpringPanel component = this.scrollPanel.GetComponent<SpringPanel>();
-			if (component != null)
+			bool isSpringMoving = false;
+			SpringPanel springPanel = this.scrollPanel.GetComponent<SpringPanel>();
+			if (springPanel != null)
 			{
-				flag = component.enabled;
+				isSpringMoving = springPanel.enabled;
 			}
-			return this.scrollView.isDragging || flag;
+			return this.scrollView.isDragging || isSpringMoving;
 		}
 	}
 
@@ -98,14 +98,14 @@ public class ScrollListView : MonoBehaviour
 
 	public virtual void AddScrollItem(GameObject addGO)
 	{
-		UIDragScrollView[] componentsInChildren = addGO.GetComponentsInChildren<UIDragScrollView>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		UIDragScrollView[] dragScrollViews = addGO.GetComponentsInChildren<UIDragScrollView>();
+		for (int i = 0; i < dragScrollViews.Length; i++)
 		{
-			UIDragScrollView uIDragScrollView = componentsInChildren[i];
-			uIDragScrollView.scrollView = this.scrollView;
-			if (uIDragScrollView.gameObject.GetComponent<ScrollItemColliderFitter>() == null)
+			UIDragScrollView dragScrollView = dragScrollViews[i];
+			dragScrollView.scrollView = this.scrollView;
+			if (dragScrollView.gameObject.GetComponent<ScrollItemColliderFitter>() == null)
 			{
-				uIDragScrollView.gameObject.AddComponent<ScrollItemColliderFitter>();
+				dragScrollView.gameObject.AddComponent<ScrollItemColliderFitter>();
 			}
 		}
 		addGO.transform.SetParent(this.scrollPanel.transform, false);
@@ -116,11 +116,11 @@ public class ScrollListView : MonoBehaviour
 		GameObject[] scrollItems = this.GetScrollItems();
 		for (int i = 0; i < scrollItems.Length; i++)
 		{
-			GameObject gameObject = scrollItems[i];
-			if (gameObject == removeGO)
+			GameObject scrollItem = scrollItems[i];
+			if (scrollItem == removeGO)
 			{
-				gameObject.transform.parent = null;
-				UnityEngine.Object.Destroy(gameObject);
+				scrollItem.transform.parent = null;
+				UnityEngine.Object.Destroy(scrollItem);
 				break;
 			}
 		}
@@ -134,46 +134,46 @@ public class ScrollListView : MonoBehaviour
 	public virtual void LayoutScrollItem()
 	{
 		UIScrollView.Movement movement = this.scrollView.movement;
-		Vector2 one = Vector2.zero;
-		int num = 0;
+		Vector2 offset = Vector2.zero;
+		int lineIndex = 0;
 		GameObject[] scrollItems = this.GetScrollItems();
 		for (int i = 0; i < scrollItems.Length; i++)
 		{
-			GameObject gameObject = scrollItems[i];
-			UIWidget component = gameObject.GetComponentInChildren<UIWidget>();
-			if (!(component == null))
+			GameObject scrollItem = scrollItems[i];
+			UIWidget widget = scrollItem.GetComponentInChildren<UIWidget>();
+			if (!(widget == null))
 			{
-				gameObject.transform.localPosition = this.srcItemPos + one;
-				Vector2 zero = Vector2.zero;
+				scrollItem.transform.localPosition = this.srcItemPos + offset;
+				Vector2 step = Vector2.zero;
 				if (movement == UIScrollView.Movement.Horizontal)
 				{
-					num++;
-					if (num >= this.lineCount)
+					lineIndex++;
+					if (lineIndex >= this.lineCount)
 					{
-						zero.x += this.spacing.x + component.width;
-						num = 0;
-						one.y = 0f;
+						step.x += this.spacing.x + widget.width;
+						lineIndex = 0;
+						offset.y = 0f;
 					}
 					else
 					{
-						zero.y += this.spacing.y + component.height;
+						step.y += this.spacing.y + widget.height;
 					}
 				}
 				else if (movement == UIScrollView.Movement.Vertical)
 				{
-					num++;
-					if (num >= this.lineCount)
+					lineIndex++;
+					if (lineIndex >= this.lineCount)
 					{
-						zero.y += this.spacing.y + component.height;
-						num = 0;
-						one.x = 0f;
+						step.y += this.spacing.y + widget.height;
+						lineIndex = 0;
+						offset.x = 0f;
 					}
 					else
 					{
-						zero.x += this.spacing.x + component.width;
+						step.x += this.spacing.x + widget.width;
 					}
 				}
-				one += new Vector2((!this.layoutHorizontalReverse) ? (-zero.x) : zero.x, (!this.layoutVertialReverse) ? (-zero.y) : zero.y);
+				offset += new Vector2((!this.layoutHorizontalReverse) ? (-step.x) : step.x, (!this.layoutVertialReverse) ? (-step.y) : step.y);
 			}
 		}
 	}
@@ -189,13 +189,13 @@ public class ScrollListView : MonoBehaviour
 	private void ActivateNearItems(int neighborCount)
 	{
 		List<GameObject> items = this.GetScrollItems().ToList<GameObject>();
-		List<GameObject> list = new List<GameObject>();
+		List<GameObject> visibleItems = new List<GameObject>();
 		foreach (GameObject current in items)
 		{
 			current.SetActive(this.scrollView.panel.IsVisible(current.transform.position));
 			if (current.activeSelf)
 			{
-				list.Add(current);
+				visibleItems.Add(current);
 			}
 		}
 		Action<int, GameObject> neighborActivate = null;
@@ -206,20 +206,20 @@ public class ScrollListView : MonoBehaviour
 				return;
 			}
 			_this.SetActive(true);
-			int num = items.IndexOf(_this);
-			if (0 < num)
+			int index = items.IndexOf(_this);
+			if (0 < index)
 			{
-				neighborActivate(counter + 1, items[num - 1]);
+				neighborActivate(counter + 1, items[index - 1]);
 			}
-			if (num < items.Count - 1)
+			if (index < items.Count - 1)
 			{
-				neighborActivate(counter + 1, items[num + 1]);
+				neighborActivate(counter + 1, items[index + 1]);
 			}
 		};
-		if (list.Count > 0)
+		if (visibleItems.Count > 0)
 		{
-			neighborActivate(0, list[0]);
-			neighborActivate(0, list[list.Count - 1]);
+			neighborActivate(0, visibleItems[0]);
+			neighborActivate(0, visibleItems[visibleItems.Count - 1]);
 		}
 	}
 
@@ -243,9 +243,9 @@ public class ScrollListView : MonoBehaviour
 		GameObject[] scrollItems = this.GetScrollItems();
 		for (int i = 0; i < scrollItems.Length; i++)
 		{
-			GameObject gameObject = scrollItems[i];
-			gameObject.transform.parent = null;
-			UnityEngine.Object.Destroy(gameObject);
+			GameObject scrollItem = scrollItems[i];
+			scrollItem.transform.parent = null;
+			UnityEngine.Object.Destroy(scrollItem);
 		}
 		this.RefreshDragPanel();
 		this.cachedObjectList.Clear();
@@ -256,29 +256,29 @@ public class ScrollListView : MonoBehaviour
 		if (this.dragPanel != null)
 		{
 			this.dragPanel.transform.localPosition = Vector3.zero;
-			BoxCollider component = this.dragPanel.GetComponent<BoxCollider>();
-			component.size = Vector3.zero;
-			UIWidget component2 = this.dragPanel.GetComponent<UIWidget>();
-			component2.width = 0;
-			component2.height = 0;
+			BoxCollider boxCollider = this.dragPanel.GetComponent<BoxCollider>();
+			boxCollider.size = Vector3.zero;
+			UIWidget widget = this.dragPanel.GetComponent<UIWidget>();
+			widget.width = 0;
+			widget.height = 0;
 			this.scrollView.InvalidateBounds();
 			Vector3 center = this.scrollView.bounds.center;
 			center.z = 100f;
 			this.dragPanel.transform.localPosition = center;
-			component.size = this.scrollView.bounds.size;
-			component2.width = (int)component.size.x - 1;
-			component2.height = (int)component.size.y - 1;
+			boxCollider.size = this.scrollView.bounds.size;
+			widget.width = (int)boxCollider.size.x - 1;
+			widget.height = (int)boxCollider.size.y - 1;
 		}
 	}
 
 	public bool MoveScrollConstrainTarget(Transform targetChild)
 	{
 		Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(this.scrollView.panel.cachedTransform, targetChild);
-		Vector3 vector = this.scrollView.panel.CalculateConstrainOffset(bounds.min, bounds.max);
-		if (vector.sqrMagnitude > 0f)
+		Vector3 constrainOffset = this.scrollView.panel.CalculateConstrainOffset(bounds.min, bounds.max);
+		if (constrainOffset.sqrMagnitude > 0f)
 		{
-			this.scrollPanel.transform.localPosition += vector;
-			this.scrollView.panel.clipOffset -= new Vector2(vector.x, vector.y);
+			this.scrollPanel.transform.localPosition += constrainOffset;
+			this.scrollView.panel.clipOffset -= new Vector2(constrainOffset.x, constrainOffset.y);
 			this.scrollView.UpdateScrollbars(true);
 			return true;
 		}

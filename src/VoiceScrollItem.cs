@@ -6,18 +6,18 @@ public class VoiceScrollItem : MonoBehaviour
     public static VoiceScrollItem CreateVoiceScrollItem( GameObject prefab, CollectionVoiceData voiceData  )
     {
 		var gameObject = Instantiate(prefab) as GameObject;
-        var voiceSCrollItem = gameObject.GetComponent<VoiceScrollItem>();
+        var voiceScrollItem = gameObject.GetComponent<VoiceScrollItem>();
 
-        var button = voiceSCrollItem.transform.FindDeepChild("serifButton").GetComponent<OverlayColorButton>();
-        var label = voiceSCrollItem.transform.FindDeepChild("serifLabel").GetComponent<UILabel>();
+        var button = voiceScrollItem.transform.FindDeepChild("serifButton").GetComponent<OverlayColorButton>();
+        var label = voiceScrollItem.transform.FindDeepChild("serifLabel").GetComponent<UILabel>();
 
         if( voiceData.IsCollected ){
             
             label.text = voiceData.serif.Replace("\\n", " ");
             button.onClickEvent.AddListener(() =>
                 {
-                    if( voiceSCrollItem.OnClickEvent != null ){
-                        voiceSCrollItem.OnClickEvent(voiceData);
+                    if( voiceScrollItem.OnClickEvent != null ){
+                        voiceScrollItem.OnClickEvent(voiceData);
                     }
                 });
 
@@ -29,7 +29,7 @@ public class VoiceScrollItem : MonoBehaviour
             button.EnableButton = false;
         }
 
-        return voiceSCrollItem;
+        return voiceScrollItem;
     }
 
     /// <summary>

@@ -48,10 +48,10 @@ public class VoiceScrollListView : ScrollListView
                 };
 
                 //ドラッグ出来るようスクロールアイテムにUIDragScrollViewを追加する
-                var components = voiceScrollItem.GetComponentsInChildren<Collider>();
-                foreach (var component in components) {
+                var colliders = voiceScrollItem.GetComponentsInChildren<Collider>();
+                foreach (var itemCollider in colliders) {
 
-                    var dragScrollView = component.gameObject.AddComponent<UIDragScrollView>();
+                    var dragScrollView = itemCollider.gameObject.AddComponent<UIDragScrollView>();
                     dragScrollView.scrollView = this.scrollView;
                 }
             }
