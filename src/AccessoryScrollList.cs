@@ -20,8 +20,8 @@ public class AccessoryScrollList : MonoBehaviour {
         };
         SceneBase.dbAccessor.loadStart("init", "Accessory", paramList, (DBResult result) =>
         {
-            foreach (object obj in (List<object>)result.getNestResult("result")["userAccessoryData"]) {
-                DBResult acc = new DBResult((IDictionary<string, object>)obj);
+            foreach (object entry in (List<object>)result.getNestResult("result")["userAccessoryData"]) {
+                DBResult acc = new DBResult((IDictionary<string, object>)entry);
                 accessories.Add(new AccessorySortData(acc.getValue<int>("user_accessory_id"), acc.getValue<int>("accessory_id"), acc.getValue<int>("rarity"), null));
             }
             Show();
@@ -37,7 +37,7 @@ public class AccessoryScrollList : MonoBehaviour {
         }
         int i = 1;
         foreach (AccessorySortData data in Sort(accessories, AccessorySortMenu.m_SortType)) {
-            data.game_object = AccessoryScrollItem.CreateAccessoryScrollItem(scrollItemPrefab, HomeData.Mode.SetAccessory, data.accessort_id, "accessoryScrollItemAccessory" + Util.fillZero(i++, 3));
+            data.game_object = AccessoryScrollItem.CreateAccessoryScrollItem(scrollItemPrefab, HomeData.Mode.SetAccessory, data.accessory_id, "accessoryScrollItemAccessory" + Util.fillZero(i++, 3));
             scrollList.AddScrollItem(data.game_object);
         }
         scrollList.Reload();
@@ -52,7 +52,7 @@ public class AccessoryScrollList : MonoBehaviour {
         case AccessorySortButton.SORT_KEY.RARITY_ASC:
             return list.OrderBy(i => i.rarity).ThenByDescending(i => i.user_accessory_id);
         case AccessorySortButton.SORT_KEY.ID_ASC:
-            return list.OrderBy(i => i.accessort_id);
+            return list.OrderBy(i => i.accessory_id);
         default:
             return list.OrderByDescending(i => i.user_accessory_id);
         }

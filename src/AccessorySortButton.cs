@@ -25,12 +25,12 @@ public class AccessorySortButton : NGUIButtonBase {
 		CREATE_ASC ,
 
 		/// <summary>
-		/// リリリアリティ(降順)
+		/// レアリティ(降順)
 		/// </summary>
 		RARITY_DESC ,
 
 		/// <summary>
-		/// リリリアリティ(昇順)
+		/// レアリティ(昇順)
 		/// </summary>
 		RARITY_ASC ,
 

@@ -8,14 +8,14 @@ using UnityEngine;
 public class AccessorySortData
 {
 	public int user_accessory_id;		/// ユーザーアクセサリーID
-	public int accessort_id;			/// アクセサリーID
+	public int accessory_id;			/// アクセサリーID
 	public int rarity;					/// レアリティ
 	public GameObject game_object;		/// ゲームオブジェクト
 
 	public AccessorySortData( int userAccId , int accId , int rarity , GameObject go )
 	{
 		this.user_accessory_id = userAccId;
-		this.accessort_id = accId;
+		this.accessory_id = accId;
 		this.rarity = rarity;
 		this.game_object = go;
 	}
@@ -36,17 +36,17 @@ public class AccessorySortMenu : MonoBehaviour {
 	static public GameObject Instantiate( GameObject prefab , Transform parent , System.Action callback )
 	{
 		// ソート項目のインスタンス化
-		GameObject bonus_prefab = (GameObject)Instantiate( prefab );
-		bonus_prefab.transform.parent = parent;
-		bonus_prefab.transform.localPosition = new Vector3( 470 , 0 , -5 );
-		bonus_prefab.transform.localScale = prefab.transform.localScale;
+		GameObject menuObject = (GameObject)Instantiate( prefab );
+		menuObject.transform.parent = parent;
+		menuObject.transform.localPosition = new Vector3( 470 , 0 , -5 );
+		menuObject.transform.localScale = prefab.transform.localScale;
 
-		AccessorySortMenu cmp = bonus_prefab.GetComponent<AccessorySortMenu>() as AccessorySortMenu;
-		if( cmp != null ){
-			cmp.m_callbackAction = callback;
+		AccessorySortMenu sortMenu = menuObject.GetComponent<AccessorySortMenu>();
+		if( sortMenu != null ){
+			sortMenu.m_callbackAction = callback;
 		}
 
-		return bonus_prefab;
+		return menuObject;
 	}
 
 	//////////////////////////////////////////////////////////////////
@@ -67,14 +67,14 @@ public class AccessorySortMenu : MonoBehaviour {
 		m_SortType = AccessorySortButton.SORT_KEY.CREATE_ASC;
 		this.exeFinish();
 	}
-	// リアリティ（降順）にソート
+	// レアリティ（降順）にソート
 	public void onSortByRarityDesc()
 	{
 		m_SortType = AccessorySortButton.SORT_KEY.RARITY_DESC;
 		this.exeFinish();
 	}
 
-	// リアリティ（昇順）にソート
+	// レアリティ（昇順）にソート
 	public void onSortByRarityAsc()
 	{
 		m_SortType = AccessorySortButton.SORT_KEY.RARITY_ASC;

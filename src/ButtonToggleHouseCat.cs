@@ -85,7 +85,7 @@ public class ButtonToggleHouseCat : SimpleButton
 			        var dialog = LiliyaAnnounceDialog.Popup(liliyaAnnounceDialogPrefab, "家猫の設定にゃ", message.Replace("\\n", "\n"), 
 			                                                dialogType,liliyaPose);
 			        dialog.OnAgreeEvent += UpdateView;
-			        dialog.OnDegreeEvent += UpdateView;
+			        dialog.OnDisagreeEvent += UpdateView;
 			        if( isConfirm ){
 
 			            dialog.OnAgreeEvent += ()=>{
@@ -97,9 +97,9 @@ public class ButtonToggleHouseCat : SimpleButton
 
             case ViewToggleState.SendDelete:
 
-                var dialog2 = CatIconDialog.Popup(catIconDialogPrefab, catId, "家猫の設定にゃ", "家猫の設定を解除するにゃ？", 
+                var confirmDialog = CatIconDialog.Popup(catIconDialogPrefab, catId, "家猫の設定にゃ", "家猫の設定を解除するにゃ？", 
                                                  DialogPopup.Type.IIE_HAI);
-                dialog2.OnAgreeEvent += ()=>{
+                confirmDialog.OnAgreeEvent += ()=>{
                     DeleteHouseCat();
                 };
                 break;

@@ -4,7 +4,7 @@ using UnityEngine;
 // 猫のアイコンつきのダイアログ. ボタンを押すと閉じてからイベントを呼ぶ
 public class CatIconDialog : MonoBehaviour {
 	public event Action OnAgreeEvent;
-	public event Action OnDegreeEvent;
+	public event Action OnDisagreeEvent;
 
 	private bool closed;
 
@@ -34,7 +34,7 @@ public class CatIconDialog : MonoBehaviour {
 		GameObject buttons = ok ? ok_button : iie_hai_button;
 		buttons.transform.FindChild("buttonYes").GetComponent<SimpleButton>().onClickEvent.AddListener(() => close(OnAgreeEvent));
 		if (!ok) {
-			buttons.transform.FindChild("buttonNo").GetComponent<SimpleButton>().onClickEvent.AddListener(() => close(OnDegreeEvent));
+			buttons.transform.FindChild("buttonNo").GetComponent<SimpleButton>().onClickEvent.AddListener(() => close(OnDisagreeEvent));
 		}
 	}
 

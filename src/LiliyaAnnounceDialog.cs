@@ -16,7 +16,7 @@ public class LiliyaAnnounceDialog : MonoBehaviour
 
     // ボタン押した時にやる処理をここにかく
     public event Action OnAgreeEvent;
-    public event Action OnDegreeEvent;
+    public event Action OnDisagreeEvent;
 
     void SetupView(DialogPopup.Type dialogType, LiliyaPose pose)
     {
@@ -54,8 +54,8 @@ public class LiliyaAnnounceDialog : MonoBehaviour
             });
 
             iie_hai_button.transform.FindChild("buttonNo").GetComponent<SimpleButton>().onClickEvent.AddListener(() => {
-                if (OnDegreeEvent != null) {
-                    OnDegreeEvent();
+                if (OnDisagreeEvent != null) {
+                    OnDisagreeEvent();
                 }
             });
         }

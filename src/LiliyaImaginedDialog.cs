@@ -5,7 +5,7 @@ public class LiliyaImaginedDialog : MonoBehaviour
 {
     // ボタン押した時にやる処理をここにかく
     public event Action OnAgreeEvent;
-    public event Action OnDegreeEvent;
+    public event Action OnDisagreeEvent;
 
     void SetupButtonType(DialogPopup.Type dialogType)
     {
@@ -36,8 +36,8 @@ public class LiliyaImaginedDialog : MonoBehaviour
             });
 
             iie_hai_button.transform.FindChild("buttonNo").GetComponent<SimpleButton>().onClickEvent.AddListener(() => {
-                if (OnDegreeEvent != null) {
-                    OnDegreeEvent();
+                if (OnDisagreeEvent != null) {
+                    OnDisagreeEvent();
                 }
             });
         }

@@ -15,7 +15,7 @@ public class PhotoDialog : MonoBehaviour
 
     // 即座にYesを押した時に行う処理をここにかく
     public event Action OnAgreeEvent;
-    public event Action OnDegreeEvent;
+    public event Action OnDisagreeEvent;
 	public event Action OnShareEvent;
 
     void SetupButtonType(Type dialogType)
@@ -45,8 +45,8 @@ public class PhotoDialog : MonoBehaviour
             });
 
             iie_hai_button.transform.FindChild("buttonNo").GetComponent<SimpleButton>().onClickEvent.AddListener(() => {
-                if (OnDegreeEvent != null) {
-                    OnDegreeEvent();
+                if (OnDisagreeEvent != null) {
+                    OnDisagreeEvent();
                 }
             });
         }

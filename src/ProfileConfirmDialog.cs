@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class ProfileConfirmDialog : MonoBehaviour {
 	public event Action OnAgreeEvent;
-	public event Action OnDegreeEvent;
+	public event Action OnDisagreeEvent;
 
 	private void SetupButton(DialogPopup.Type dialogType) {
 		if(dialogType == DialogPopup.Type.NONE) {
@@ -32,8 +32,8 @@ public class ProfileConfirmDialog : MonoBehaviour {
 
 			var buttonNo = IIEHAIDialog.transform.FindChild("buttonNo").GetComponent<SimpleButton>();
 			buttonNo.onClickEvent.AddListener(() => {
-				if(OnDegreeEvent != null) {
-					OnDegreeEvent();
+				if(OnDisagreeEvent != null) {
+					OnDisagreeEvent();
 				}
 			});
 		}

@@ -87,13 +87,13 @@ public class homeShootController : MonoBehaviour {
 					var renderDialog = PhotoDialog.Popup (this.photoDialog, this._shootSprite,
 						"写真を撮ったにゃ", "この写真を保存するにゃ？", PhotoDialog.Type.IIE_HAI);
 					renderDialog.OnAgreeEvent += savePref;
-					renderDialog.OnDegreeEvent += closeResult;
+					renderDialog.OnDisagreeEvent += closeResult;
 
 				} else if (SaveAs == SaveType.TO_PNG) {
 					var renderDialog = PhotoDialog.Popup (this.photoDialog, this._shootSprite,
 						"写真を撮ったにゃ", "これでいいかにゃ？", PhotoDialog.Type.IIE_HAI);
 					renderDialog.OnAgreeEvent += saveToPng;
-					renderDialog.OnDegreeEvent += closeResult;
+					renderDialog.OnDisagreeEvent += closeResult;
 
 				}
 			}
@@ -154,8 +154,8 @@ public class homeShootController : MonoBehaviour {
 	}
 	public void savePref ()
 	{
-		var photoData = LoadDataBase<AlbumData>.Instance;
-		photoData.SavePhotoInEmpty (this._shootSprite,
+		var albumData = LoadDataBase<AlbumData>.Instance;
+		albumData.SavePhotoInEmpty (this._shootSprite,
 			savePhotoId => {
 				OpenCompleteSaveDialog("アルバムに保存したにゃ！",
 					onShareEvent: () => {
@@ -174,7 +174,7 @@ public class homeShootController : MonoBehaviour {
 			this.photoDialog, this._shootSprite, "写真を撮ったにゃ",
 			message, PhotoDialog.Type.OK_WITH_SHARE);
 		completeDialog.OnAgreeEvent += closeResult;
-		completeDialog.OnDegreeEvent += closeResult;
+		completeDialog.OnDisagreeEvent += closeResult;
 		if (onShareEvent != null) {
 			completeDialog.OnShareEvent += onShareEvent;
 			completeDialog.OnShareEvent += closeResult;

@@ -35,8 +35,8 @@ public class homeShootMoveRect : SimpleButton
 
 		this.useUnityAssignedMainCamera = true;
 		this.fKeepOn = false;
-		this.changeOnCallback = this.testOn;
-		this.changeOffCallback = this.testOff;
+		this.changeOnCallback = this.startMove;
+		this.changeOffCallback = this.stopMove;
 		this.touchCamera = Camera.main;
 		shootRect = this.gameObject.GetComponent<SpriteRenderer> ();
 	}	
@@ -133,7 +133,7 @@ public class homeShootMoveRect : SimpleButton
 		this.transform.localScale = afterScale;
 	}
 
-	public void testOn(GameObject aa)
+	public void startMove(GameObject button)
 	{
 		fKeepOn = true;
 		Debug.Log ("==========================================================  ON");
@@ -143,7 +143,7 @@ public class homeShootMoveRect : SimpleButton
 		_startObjPosition = this.gameObject.transform.parent.position;
 	}
 
-	public void testOff(GameObject aa)
+	public void stopMove(GameObject button)
 	{
 		Debug.Log ("==========================================================  OFF");
 		fKeepOn = false;
