@@ -78,13 +78,13 @@ public class CollectionCatDetailMain : SceneBase
         //ドレスの番号
         int nowDressId = catDetailData.dressID;
         //テクスチャの番号
-        int luminousDress = catDetailData.live2dTextureNum;
+        int textureNum = catDetailData.live2dTextureNum;
         //テクスチャの大きさ
         int textureSizeType = catDetailData.live2dTextureSizeType;
         //発光化してるかどうか
-        var insShowCatLive2d = SimpleModel.Instantiate(simpleModelPrefab, catStatus, nowDressId, luminousDress, textureSizeType, false);
+        var insShowCatLive2d = SimpleModel.Instantiate(simpleModelPrefab, catStatus, nowDressId, textureNum, textureSizeType, false);
         //猫モデル
-        live2dModel = ((GameObject)insShowCatLive2d.transform.FindChild("Live2DModel").gameObject).GetComponent<SimpleModel>();
+        live2dModel = insShowCatLive2d.transform.FindChild("Live2DModel").gameObject.GetComponent<SimpleModel>();
 
         live2dModel.setLoveStatus(catDetailData.loveLv, catDetailData.loveExpNow, catDetailData.loveExpMax);
 

@@ -220,8 +220,8 @@ public class DBAccessor : MonoBehaviour {
 		}
 		var packer = new MiniMessagePacker();
 		var packed = packer.Pack(fields);
-		var encripted = Convert.ToBase64String(EncryptRJ128(packed));
-		form.AddField("p", encripted);
+		var encrypted = Convert.ToBase64String(EncryptRJ128(packed));
+		form.AddField("p", encrypted);
 
 		// web request.
 		WWW www = new WWW(url, form);
@@ -464,19 +464,17 @@ public class DBAccessor : MonoBehaviour {
 
 		cs.Write(message, 0, message.Length);
 
-		byte[] encrypted = ms.ToArray();
-
-		return encrypted;
+		return ms.ToArray();
 	}
 
 	protected void DebugBinary(byte[] data, string prefix = "") {
-		string str = string.Empty;
+		string hex = string.Empty;
 		for (int n = 0; n < data.Length; n++) {
-			str += data[n].ToString("x");
+			hex += data[n].ToString("x");
 			if (n % 2 == 1) {
-				str += " ";
+				hex += " ";
 			}
 		}
-		Debug.Log(prefix + str);
+		Debug.Log(prefix + hex);
 	}
 }

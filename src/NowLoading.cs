@@ -10,7 +10,7 @@ public class NowLoading : MonoBehaviour
 	public GameObject nikukyuPrefab;
 	public GameObject swipePrefab;
 	// パーティクル定数
-	private const int STAR_NUM = (int)10;		// 許容限界星エフェクト
+	private const int STAR_NUM = 10;		// 許容限界星エフェクト
 
 		
 	private static GameObject mask;

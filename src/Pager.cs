@@ -33,7 +33,7 @@ public class Pager : MonoBehaviour {
 		if (row != null) {
 			for (int i=0; i<getNumPage(); i++) {
 				PagerPoint point = row.getGameObject(i).GetComponent<PagerPoint>();
-				bool selected    = (i == getNowPage()) ? true : false;
+				bool selected    = (i == getNowPage());
 				point.setSelected(selected);
 			}
 		}

@@ -5,12 +5,12 @@ public class PlaceData : DATABASE {
 	/// <summary>
 	/// 置き場所ID
 	/// </summary>
-	public int placeId = new int();
+	public int placeId;
 
 	/// <summary>
 	/// 設置できるサイズタイプ
 	/// </summary>
-	public int sizeType = new int();
+	public int sizeType;
 
 	/// <summary>
 	/// おかずを置く位置を何段目か
@@ -24,12 +24,12 @@ public class PlaceData : DATABASE {
 
 	public PlaceData( object jsonData ) {
 
-		System.Collections.Generic.Dictionary<string,object> i = (System.Collections.Generic.Dictionary<string,object>)jsonData;
+		System.Collections.Generic.Dictionary<string,object> data = (System.Collections.Generic.Dictionary<string,object>)jsonData;
 
-		placeId = toInt( i["place_id"] );
-		sizeType = toInt( i["size_type"] );
-		roomStep = toInt( i["room_step"] );
-		worldPos = new Vector3( toFloat( i["pos_x"] ), toFloat( i["pos_y"] ), 0 );
+		placeId = toInt( data["place_id"] );
+		sizeType = toInt( data["size_type"] );
+		roomStep = toInt( data["room_step"] );
+		worldPos = new Vector3( toFloat( data["pos_x"] ), toFloat( data["pos_y"] ), 0 );
 
 	}
 }

@@ -9,7 +9,7 @@ public class PutAccessoryData : DB_DATA_ACCESSORY
     /// <summary>
     /// 場所ID
     /// </summary>
-    public int placeId = new int();
+    public int placeId;
 
     public PutAccessoryData(object obj) : base(obj)
     {

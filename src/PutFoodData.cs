@@ -4,12 +4,12 @@ public class PutFoodData : DATABASE {
 	/// <summary>
 	/// 場所ID
 	/// </summary>
-	public int placeId = new int();
+	public int placeId;
 
 	/// <summary>
 	/// 食べ物ID
 	/// </summary>
-	public int itemId = new int();
+	public int itemId;
 
 	/// <summary>
 	/// 食べ物の名前
@@ -19,7 +19,7 @@ public class PutFoodData : DATABASE {
 	/// <summary>
 	/// 現在の個数
 	/// </summary>
-	public int foodAmount = new int();
+	public int foodAmount;
 
 	/// <summary>
 	/// 最大個数

@@ -201,8 +201,7 @@ public class ShootModeManager : MonoBehaviour {
 			controller.shootRectObj.transform.parent.position = parentPosition;
 			
 			//カメラアイコン
-			var worldPos = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f));
-			var cameraIconPosition = worldPos;
+			var cameraIconPosition = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f));
 			cameraIconPosition.z = controller.shootCameraIcon.transform.position.z;
 			controller.shootCameraIcon.transform.position = cameraIconPosition;
 		};

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using System.Collections.Generic;
 
 public class SimpleModel : MonoBehaviour
 {
@@ -104,8 +103,8 @@ public class SimpleModel : MonoBehaviour
 	}
 	
 	public static GameObject Instantiate(GameObject prefab, CatStatus sts, int dressID, int texNum, int sizeType, bool nadeEnable = false){
-		GameObject obj = GameObject.Instantiate(prefab, sts.pos, Quaternion.identity) as GameObject;
-		SimpleModel simpleModel = obj.transform.FindChild("Live2DModel").GetComponent<SimpleModel>();
+		GameObject catObj = GameObject.Instantiate(prefab, sts.pos, Quaternion.identity) as GameObject;
+		SimpleModel simpleModel = catObj.transform.FindChild("Live2DModel").GetComponent<SimpleModel>();
 		simpleModel.setSts(sts);
 		simpleModel.setDressID(dressID);
 		
@@ -113,7 +112,7 @@ public class SimpleModel : MonoBehaviour
 		simpleModel.setSizeType(sizeType);
 		simpleModel.setNadeEnable(nadeEnable);
 		
-		return obj;
+		return catObj;
 	}
 
 	private void Awake(){
@@ -338,13 +337,13 @@ public class SimpleModel : MonoBehaviour
 			}
 			
 			//追従しまーす
-			this.live2DModel.setParamFloat("PARAM_ANGLE_X", (float)(this.dragMgr.getX() * 30));
-			this.live2DModel.setParamFloat("PARAM_ANGLE_Y", (float)(this.dragMgr.getY() * 30));
-			this.live2DModel.setParamFloat("PARAM_BODY_ANGLE_X", (float)(this.dragMgr.getX() * 10));
+			this.live2DModel.setParamFloat("PARAM_ANGLE_X", this.dragMgr.getX() * 30);
+			this.live2DModel.setParamFloat("PARAM_ANGLE_Y", this.dragMgr.getY() * 30);
+			this.live2DModel.setParamFloat("PARAM_BODY_ANGLE_X", this.dragMgr.getX() * 10);
 			
 			//眼球操作
-			this.live2DModel.setParamFloat("PARAM_EYE_BALL_X", (float)this.dragMgr.getX());
-			this.live2DModel.setParamFloat("PARAM_EYE_BALL_Y", (float)this.dragMgr.getY());
+			this.live2DModel.setParamFloat("PARAM_EYE_BALL_X", this.dragMgr.getX());
+			this.live2DModel.setParamFloat("PARAM_EYE_BALL_Y", this.dragMgr.getY());
 			
 		}
 		
@@ -440,11 +439,11 @@ public class SimpleModel : MonoBehaviour
 
 	private void startTextPaku(string serif){
 		if(serif != string.Empty){
-			GameObject obj = TextWindow.Instantiate(textWindow, Vector3.zero, serif, motionTime);
+			GameObject textWindowObj = TextWindow.Instantiate(textWindow, Vector3.zero, serif, motionTime);
 			if(textWindowScript != null){
 				textWindowScript.windowClose();
 			}
-			textWindowScript = obj.GetComponent<TextWindow>();
+			textWindowScript = textWindowObj.GetComponent<TextWindow>();
 			textWindowScript.OnClose += delegate() {
 				if(OnCloseTextWindow != null){
 					OnCloseTextWindow();
@@ -535,8 +534,8 @@ public class SimpleModel : MonoBehaviour
 		DBResult nadeStatus = result.getNestResult("nadeStatus");
 		
 		int upValue = nadeStatus.getValue<int>("up_value");
-		int nadePoint = nadeStatus.getValue<int>("nade_point");
-		LoadDataBase<UserData>.Instance.status.nadePoint = nadePoint;
+		int newNadePoint = nadeStatus.getValue<int>("nade_point");
+		LoadDataBase<UserData>.Instance.status.nadePoint = newNadePoint;
 		
 		LoadDataBase<UserData>.Instance.status.npLeftTime = nadeStatus.getValue<int>("np_left_time");
 		

@@ -65,7 +65,7 @@ public class Util
 
 		case RewardTypeConst.REWARD_TYPE_CAT:
 			int ver = LoadAssetBundle.getVerByCatID(id);
-			bType = (LoadAssetBundle.AssetBundleType)(LoadAssetBundle.AssetBundleType.ASSETBUNDLE_CAT_01 + (ver-1));
+			bType = LoadAssetBundle.AssetBundleType.ASSETBUNDLE_CAT_01 + (ver-1);
 			fileName = "icon/m/cat_icon_m_"+fillZero(id, 5);
 			break;
 
@@ -84,8 +84,7 @@ public class Util
 		else {
 			SpriteManager.GetInstance().Register(bType, fileName, 
 				(tex) => {
-					Sprite buff = new Sprite();
-					buff = Sprite.Create(
+					Sprite buff = Sprite.Create(
 						tex, 
 						new Rect(0f, 0f, tex.width, tex.height),
 						new Vector2(0.5f, 0.5f));
@@ -111,7 +110,7 @@ public class Util
 	public static void getBaseCatSprite(int id, Action<Sprite[]> func)
 	{
 		int ver = LoadAssetBundle.getVerByCatID(id);
-		LoadAssetBundle.AssetBundleType bType = (LoadAssetBundle.AssetBundleType)(LoadAssetBundle.AssetBundleType.ASSETBUNDLE_CAT_01 + (ver-1));
+		LoadAssetBundle.AssetBundleType bType = LoadAssetBundle.AssetBundleType.ASSETBUNDLE_CAT_01 + (ver-1);
 
 		SpriteManager.GetInstance().Register(bType, "basecat/catw_"+fillZero(id, 5), 
 			(tex) => {
@@ -121,8 +120,7 @@ public class Util
 				{
 					for (int x=0; x<5; x++)
 					{
-						Sprite spr = new Sprite();
-						spr = Sprite.Create(
+						Sprite spr = Sprite.Create(
 							tex, 
 							new Rect(0+spriteSize*x, tex.height-spriteSize-spriteSize*y, spriteSize, spriteSize),
 							new Vector2(0.5f, 0.0f));
@@ -141,8 +139,7 @@ public class Util
 		SpriteManager.GetInstance().Register(LoadAssetBundle.AssetBundleType.ASSETBUNDLE_SPRITE, "drop/cat_drop_"+fillZero(((int)color), 5), 
 			(tex) => {
 				int spriteSize = 64;
-				Sprite spr = new Sprite();
-				spr = Sprite.Create(
+				Sprite spr = Sprite.Create(
 					tex, 
 					new Rect(0+spriteSize*(((int)rarity)-1), tex.height-spriteSize, spriteSize, spriteSize),
 					new Vector2(0.5f, 0.5f));
@@ -155,13 +152,12 @@ public class Util
 	public static void getResultCatSprite(int id, Action<Sprite> func)
 	{
 		int ver = LoadAssetBundle.getVerByCatID(id);
-		LoadAssetBundle.AssetBundleType bType = (LoadAssetBundle.AssetBundleType)(LoadAssetBundle.AssetBundleType.ASSETBUNDLE_CAT_01 + (ver-1));
+		LoadAssetBundle.AssetBundleType bType = LoadAssetBundle.AssetBundleType.ASSETBUNDLE_CAT_01 + (ver-1);
 		string assetName = "face/m/cat_face_m_"+fillZero(id, 5);
 
 		SpriteManager.GetInstance().Register(bType, assetName, 
 			(tex) => {
-				Sprite buff = new Sprite();
-				buff = Sprite.Create(
+				Sprite buff = Sprite.Create(
 					tex, 
 					new Rect(0f, 54f, tex.width, tex.height-54),
 					new Vector2(0.5f, 1.0f));
@@ -202,13 +198,12 @@ public class Util
 	public static void getFaceSprite(int id, Action<Sprite> func, string size="m")
 	{
 		int ver = LoadAssetBundle.getVerByCatID(id);
-		LoadAssetBundle.AssetBundleType bType = (LoadAssetBundle.AssetBundleType)(LoadAssetBundle.AssetBundleType.ASSETBUNDLE_CAT_01 + (ver-1));
+		LoadAssetBundle.AssetBundleType bType = LoadAssetBundle.AssetBundleType.ASSETBUNDLE_CAT_01 + (ver-1);
 		string assetName = "face/"+size+"/cat_face_"+size+"_"+fillZero(id, 5);
 		
 		SpriteManager.GetInstance().Register(bType, assetName, 
 			(tex) => {
-				Sprite buff = new Sprite();
-				buff = Sprite.Create(
+				Sprite buff = Sprite.Create(
 					tex, 
 					new Rect(0f, 0f, tex.width, tex.height),
 					new Vector2(0.5f, 0.5f));
@@ -236,14 +231,13 @@ public class Util
 	public static void getHomeBgSprite(string id, Action<Sprite> func)
 	{
 		string assetName = "home_bg_"+id;
-		int nowHour = int.Parse(DateTime.Now.Hour.ToString());
+		int nowHour = DateTime.Now.Hour;
 		if(nowHour <= 8 || 18 <= nowHour) {
 			assetName = "home_night_bg_"+id;
 		}
 		SpriteManager.GetInstance().RegisterNoCache(LoadAssetBundle.AssetBundleType.ASSETBUNDLE_HOME_BG, assetName,
 			(tex) => {
-				Sprite buff = new Sprite();
-				buff = Sprite.Create(
+				Sprite buff = Sprite.Create(
 					tex, 
 					new Rect(0f, 0f, tex.width, tex.height),
 					new Vector2(0.5f, 0.5f));
@@ -272,8 +266,7 @@ public class Util
 		
 		SpriteManager.GetInstance().Register(bType, fileName, 
 			(tex) => {
-				Sprite buff = new Sprite();
-				buff = Sprite.Create(
+				Sprite buff = Sprite.Create(
 					tex, 
 					new Rect(0f, 0f, tex.width, tex.height),
 					new Vector2(0.5f, 0.0f));
@@ -302,8 +295,7 @@ public class Util
 		
 		SpriteManager.GetInstance().RegisterNoCache(bType, fileName, 
 			(tex) => {
-				Sprite buff = new Sprite();
-				buff = Sprite.Create(
+				Sprite buff = Sprite.Create(
 					tex, 
 					new Rect(0f, 0f, tex.width, tex.height),
 					new Vector2(0.5f, 0.5f));
@@ -315,16 +307,16 @@ public class Util
 	// アクセサリスプライトよりアクセサリID取得.
 	public static int getIdFromAccessorySprite(Texture2D tex)
 	{
-		int retCatId = 0;
+		int accessoryId = 0;
 		string assetName = tex.name;
 		if(assetName.IndexOf("icon") > 0) {
 			assetName = assetName.Replace("accessory_icon_", string.Empty);
-			retCatId = int.Parse(assetName);
+			accessoryId = int.Parse(assetName);
 		} else {
 			assetName = assetName.Replace("accessory_", string.Empty);
-			retCatId = int.Parse(assetName);
+			accessoryId = int.Parse(assetName);
 		}
-		return retCatId;
+		return accessoryId;
 	}
 
 	// Live2Dテクスチャ取得.
@@ -377,8 +369,7 @@ public class Util
 		
 		SpriteManager.GetInstance().Register(bType, fileName, 
 			(tex) => {
-				Sprite buff = new Sprite();
-				buff = Sprite.Create(
+				Sprite buff = Sprite.Create(
 					tex, 
 					new Rect(0f, 0f, tex.width, tex.height),
 					new Vector2(0.5f, 0.5f));
@@ -725,14 +716,14 @@ public class Util
 			
 			if(Input.touchCount == 1) {
 				Touch t = Input.touches[0];
-				bool flg = false;
+				bool isTouching = false;
 				if(!began) {
-					flg = (t.phase == TouchPhase.Began || t.phase == TouchPhase.Moved || t.phase == TouchPhase.Stationary);
+					isTouching = (t.phase == TouchPhase.Began || t.phase == TouchPhase.Moved || t.phase == TouchPhase.Stationary);
 				} else {
-					flg = (t.phase == TouchPhase.Began || t.phase == TouchPhase.Stationary);
+					isTouching = (t.phase == TouchPhase.Began || t.phase == TouchPhase.Stationary);
 				}
 				
-				if(flg) {
+				if(isTouching) {
 					if(camera == null && collider == null && onceFlg == false) {
 						if(once) {
 							onceFlg = true;
