@@ -113,9 +113,9 @@ public enum RewardTypeConst {
 	REWARD_TYPE_ROOM,
 	REWARD_TYPE_ACCESSORY,
 	REWARD_TYPE_DRESS,
-	REWARD_TYPE_HOUSECAT,	// 8 (HouseCatSelectableItem)
-	REWARD_TYPE_CAT,		// 9 (CollectionScrollCatItem, cameraGachaListController: cat_icon_m_)
-	REWARD_TYPE_BG = 11,	// 10: what the camera gacha's instant shop sells (CameraGachaOpenShop)
+	REWARD_TYPE_HOUSECAT,	// 8
+	REWARD_TYPE_CAT,		// 9
+	REWARD_TYPE_BG = 11,	// 10 はおさかな
 }
 
 public enum SwipeDirection {

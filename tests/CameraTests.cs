@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8 to 10: the camera gacha, birth and naming, the gacha lists, the self camera.
+// The camera gacha, birth and naming, the gacha lists, the self camera.
 public class CameraTests {
 	// a returning player (30 fish, 1 SR ticket, 2 cats) opens the camera gacha from the home menu
 	static void ToCameraGacha(GameRun run, int paymentId = 0) {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 to 17: the invite code screen, the serial code screen, the profile edit; each with a wrong and a good input.
+// The invite code screen, the serial code screen, the profile edit; each with a wrong and a good input.
 public class CodeTests {
 	// a returning player (name たま, birthday 1996-05-01) at home
 	static GameRun Home() {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 and 12: the collection and a cat's detail with its Live2D model; presenting a dress and petting the dressed cat.
+// The collection and a cat's detail with its Live2D model; presenting a dress and petting the dressed cat.
 public class CollectionTests {
 	// a returning player (ミケ, クロ and ポチ, one dress, 5 nade points) at home
 	static void Home(GameRun run) {

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4 to 7: home shows the cats, spots and counts; petting, cans, food, accessories and the menus.
+// Home shows the cats, spots and counts; petting, cans, food, accessories and the menus.
 public class HomeTests {
 	// a returning player's home, after the requests `extra` names (c, f, params)
 	static void Home(params (string c, string f, string key, string value)[] extra) {
@@ -102,7 +102,7 @@ public class HomeTests {
 		}
 	}
 
-	// job 23: the home answer's newer information number shows its picture; a home with that number kept shows none
+	// the home answer's newer information number shows its picture; a home with that number kept shows none
 	[Fact]
 	public void HomeShowsTheInformationPictureWhoseNumberIsNewerThanTheKeptOne() {
 		using (var run = new GameRun()) {

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 to 20: photos and the album, the opening movie, the offer wall.
+// Photos and the album, the opening movie, the offer wall.
 public class PhotoTests {
 	// a returning player (with a second room bought) at home
 	static void Home(GameRun run, bool secondRoom) {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 and 14: the house cat scene with regist and delete; the shop's tabs, buying, and the way back.
+// The house cat scene with regist and delete; the shop's tabs, buying, and the way back.
 public class ShopTests {
 	// a returning player's home, as the start button brings it
 	static void Home(GameRun run) {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 3: the title, a new player's first start, a returning player's start.
+// The title, a new player's first start, a returning player's start.
 public class StartTests {
 	[Fact]
 	public void TitleLoadsTheBundlesShowsThePlayerCodeAndVersionAndOffersTheResourceResetOnALongSwipe() {

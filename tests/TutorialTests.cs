@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 21 and 22: the first-run tutorial, kept in PlayerPrefs; the debug request insertRandomCat.
+// The first-run tutorial, kept in PlayerPrefs; the debug request insertRandomCat.
 public class TutorialTests {
 	// a player made on the server, then the app started again and the start button tapped: home
 	static void Home(GameRun run, bool newPlayer) {
