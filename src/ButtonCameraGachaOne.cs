@@ -30,8 +30,8 @@ public class ButtonCameraGachaOne : ButtonBase
 			},DialogPopup.Type.IIE_HAI);
 		}
 		else{
-			string str = "おさかな" + LoadDataBase<CameraGachaData>.Instance.oneNeedFishNum.ToString() + "個を使用してにゃんこするかにゃ？";
-			DialogPopup.popup(popupWindow,str,"にゃんこカメラ",()=>{
+			string message = "おさかな" + LoadDataBase<CameraGachaData>.Instance.oneNeedFishNum.ToString() + "個を使用してにゃんこするかにゃ？";
+			DialogPopup.popup(popupWindow,message,"にゃんこカメラ",()=>{
 				NowLoading.setVisible(true);
 				NowLoading.fadeIn();
 				

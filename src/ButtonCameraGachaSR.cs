@@ -26,8 +26,8 @@ public class ButtonCameraGachaSR : ButtonBase
 			},null,DialogPopup.Type.OK);
 		}
 		else{
-			string str = "SRチケットを" + LoadDataBase<CameraGachaData>.Instance.oneNeedSRTicketNum.ToString() + "枚使用して撮影するかにゃ？\n※おさかなは使用しません";
-			DialogPopup.popup(dialogPrefab,str,"にゃんこカメラ",()=>{
+			string message = "SRチケットを" + LoadDataBase<CameraGachaData>.Instance.oneNeedSRTicketNum.ToString() + "枚使用して撮影するかにゃ？\n※おさかなは使用しません";
+			DialogPopup.popup(dialogPrefab,message,"にゃんこカメラ",()=>{
 				NowLoading.setVisible(true);
 				NowLoading.fadeIn();
 				

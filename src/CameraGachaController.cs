@@ -10,7 +10,7 @@ public class CameraGachaController : SingletonSceneLocalObject<CameraGachaContro
 	//起動時の処理
 	void Awake()
 	{
-		// simpleton に対する処理
+		// singleton に対する処理
 		this.InstanceCheckOnAwake();
 	}
 	
@@ -52,8 +52,8 @@ public class CameraGachaController : SingletonSceneLocalObject<CameraGachaContro
 				               () =>{
 					
 					//名前を付けるポップアップ
-					GameObject obj = GameObject.Instantiate( this.userCatNameInputWindowPrefab ) as GameObject;
-					UserCatNameInputWindow inputName = obj.GetComponent<UserCatNameInputWindow>();
+					GameObject windowObject = GameObject.Instantiate( this.userCatNameInputWindowPrefab ) as GameObject;
+					UserCatNameInputWindow inputName = windowObject.GetComponent<UserCatNameInputWindow>();
 					inputName.OnEnd = ()=>{
 						LoadDataBase<CameraGachaData>.Instance.cameraGachaInit();
 					};
@@ -70,8 +70,8 @@ public class CameraGachaController : SingletonSceneLocalObject<CameraGachaContro
 				               () =>{
 					
 					//名前を付けるポップアップ
-					GameObject obj = GameObject.Instantiate( this.userCatNameInputWindowPrefab ) as GameObject;
-					UserCatNameInputWindow inputName = obj.GetComponent<UserCatNameInputWindow>();
+					GameObject windowObject = GameObject.Instantiate( this.userCatNameInputWindowPrefab ) as GameObject;
+					UserCatNameInputWindow inputName = windowObject.GetComponent<UserCatNameInputWindow>();
 					inputName.OnEnd = ()=>{
 						SceneBase.moveScene("birth");
 					};

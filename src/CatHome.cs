@@ -342,10 +342,10 @@ public class CatHome : MonoBehaviour {
 					screenPos = Input.mousePosition;
 				}
 				Vector3 effPos = _camera.ScreenToWorldPoint(screenPos);
-				GameObject obj = Instantiate(heartPrefab, new Vector3(effPos.x, effPos.y), Quaternion.identity) as GameObject;
+				GameObject heart = Instantiate(heartPrefab, new Vector3(effPos.x, effPos.y), Quaternion.identity) as GameObject;
 				//最初のときは演出変える
 				if(LoadDataBase<UserData>.Instance.status.nadePoint == 0) {
-					obj.transform.localScale = new Vector3 (0.2f, 0.2f);
+					heart.transform.localScale = new Vector3 (0.2f, 0.2f);
 				}
 				UtilSound.playVolumeSE(SEConst.SE_NADENADE);
 			}
@@ -404,10 +404,10 @@ public class CatHome : MonoBehaviour {
 	}
 
 	void attachAccessory(int accessoryID, Vector3 pos, Transform parent, Transform pic, float scale = 1) {
-		Util.getAccessorySprite(accessoryID, (obj) => {
+		Util.getAccessorySprite(accessoryID, (sprite) => {
 			GameObject accessory = new GameObject ("accessory_" + accessoryID);
 			SpriteRenderer accSpriteRenderer = accessory.AddComponent<SpriteRenderer> ();
-			accSpriteRenderer.sprite = obj;
+			accSpriteRenderer.sprite = sprite;
 			accessory.transform.parent = parent.transform;
 			accessory.AddComponent<AccessorySortOrder> ();
 			accessory.transform.localPosition = pos;

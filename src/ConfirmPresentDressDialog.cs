@@ -5,8 +5,8 @@ public class ConfirmPresentDressDialog : MonoBehaviour {
 	public GameObject tutorialPrefab;
 
 	public static ConfirmPresentDressDialog InstantiateConfirmDialog(GameObject prefab, int dressId, int catId, string catName) {
-		GameObject obj = Instantiate(prefab) as GameObject;
-		ConfirmPresentDressDialog dialog = obj.GetComponent<ConfirmPresentDressDialog>();
+		GameObject dialogObject = Instantiate(prefab) as GameObject;
+		ConfirmPresentDressDialog dialog = dialogObject.GetComponent<ConfirmPresentDressDialog>();
 
 		DRESS_DATA dress = LoadDataBase<DressData>.Instance.userDressList.Find(d => d.dressId == dressId);
 		string dressName = (dress != null) ? dress.name : string.Empty;
@@ -18,11 +18,11 @@ public class ConfirmPresentDressDialog : MonoBehaviour {
 		}, "s");
 
 		dialog.transform.FindDeepChild("buttonYes").GetComponent<SimpleButton>().onClickEvent.AddListener(() => {
-			Destroy(obj);
+			Destroy(dialogObject);
 			LoadDataBase<DressUpData>.Instance.dressUpInit(catId, dressId);
 		});
 		dialog.transform.FindDeepChild("buttonNo").GetComponent<SimpleButton>().onClickEvent.AddListener(() => {
-			Destroy(obj);
+			Destroy(dialogObject);
 		});
 
 		if (Tutorial.getEnable(TutorialState.USE_DRESS_CONFIRM)) {

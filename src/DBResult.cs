@@ -34,9 +34,9 @@ public class DBResult : IEnumerable {
 			return;
 		}
 
-		byte[] RJ128;
+		byte[] decrypted;
 		try {
-			RJ128 = DecryptRJ128(result);
+			decrypted = DecryptRJ128(result);
 		} catch (CryptographicException) {
 			setParseError(apiName, post);
 			return;
@@ -45,7 +45,7 @@ public class DBResult : IEnumerable {
 		object unpacked;
 		try {
 			var unpacker = new MiniMessagePacker();
-			unpacked = unpacker.Unpack(RJ128);
+			unpacked = unpacker.Unpack(decrypted);
 		} catch (FormatException) {
 			setParseError(apiName, post);
 			return;
@@ -97,18 +97,18 @@ public class DBResult : IEnumerable {
 		if (dbResult == null) {
 			return defaultValue;
 		}
-		System.Object obj = 0;
-		bool isSucceeded = dbResult.TryGetValue(key, out obj);
+		System.Object value = 0;
+		bool isSucceeded = dbResult.TryGetValue(key, out value);
 		if (isSucceeded) {
-			Debug.Log(key + ":" + obj);
+			Debug.Log(key + ":" + value);
 			TYPE result = default(TYPE);
-			if (obj is TYPE)
-				result = (TYPE)obj;
+			if (value is TYPE)
+				result = (TYPE)value;
 			else
 				try {
-					result = (TYPE)Convert.ChangeType(obj, typeof(TYPE));
+					result = (TYPE)Convert.ChangeType(value, typeof(TYPE));
 				} catch (Exception e) {
-						Debug.LogWarning("<key=" + key + ",type=" + (obj == null ? "null" : obj.GetType().ToString()) + ">\n" + e);
+						Debug.LogWarning("<key=" + key + ",type=" + (value == null ? "null" : value.GetType().ToString()) + ">\n" + e);
 						result = defaultValue;
 				}
 			return result;
@@ -131,9 +131,9 @@ public class DBResult : IEnumerable {
 
 	// ネストになっている構造を取得する
 	public DBResult getNestResult(string key) {
-		var obj = getValue<IDictionary<string, object>>(key, null);
-		if (obj != null) {
-			return new DBResult(obj, apiName, className, postTable);
+		var nested = getValue<IDictionary<string, object>>(key, null);
+		if (nested != null) {
+			return new DBResult(nested, apiName, className, postTable);
 		}
 		return null;
 	}

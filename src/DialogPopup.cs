@@ -27,11 +27,11 @@ public class DialogPopup : MonoBehaviour {
 	private bool closed;
 
 	public static DialogPopup popup(GameObject prefab, string message, string title = null, VoidCallback yesCallback = null, VoidCallback noCallback = null, Type type = Type.OK) {
-		GameObject obj = Instantiate(prefab) as GameObject;
+		GameObject dialogObject = Instantiate(prefab) as GameObject;
 		if (SceneBase.NGUIPanel != null) {
-			obj.transform.SetParent(SceneBase.NGUIPanel.transform, false);
+			dialogObject.transform.SetParent(SceneBase.NGUIPanel.transform, false);
 		}
-		DialogPopup dialog = obj.GetComponent<DialogPopup>();
+		DialogPopup dialog = dialogObject.GetComponent<DialogPopup>();
 		dialog.yesCallback = yesCallback;
 		dialog.noCallback = noCallback;
 

@@ -74,9 +74,9 @@ public class DressUpData : LoadDataBase<DressUpData> {
 		texNum = resultHash.getValue("TexNum", 0);
 		sizeType = resultHash.getValue("SizeType", 0);
 
-		var _startVoiceData = resultHash.getNestResult("startVoiceData");
-		startVoiceID = _startVoiceData.getValue("voice_id", 0);
-		startSerif = _startVoiceData.getValue("serif", default(string));
+		var startVoiceData = resultHash.getNestResult("startVoiceData");
+		startVoiceID = startVoiceData.getValue("voice_id", 0);
+		startSerif = startVoiceData.getValue("serif", default(string));
 
 		NowLoading.setVisible(true);
 		task.exec();

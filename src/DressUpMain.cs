@@ -36,19 +36,19 @@ public class DressUpMain : SceneBase
 													objCat.getValue<int>("cat_love_exp_max"), objCat.getValue<int>("house_cat_love_lv") );
 
 				// ネコオブジェクトを生成する
-				GameObject obj = SimpleModel.Instantiate(L2DModelPrefab, catStatus,
+				GameObject catObj = SimpleModel.Instantiate(L2DModelPrefab, catStatus,
 				                                         LoadDataBase<DressUpData>.Instance.dressID,
 				                                         LoadDataBase<DressUpData>.Instance.texNum,
 				                                         LoadDataBase<DressUpData>.Instance.sizeType, true
 				                                         );
-				SimpleModel script = obj.transform.FindChild( "Live2DModel" ).GetComponent<SimpleModel> ();
-				script.setLoveStatus( catStatus.loveLv, catStatus.loveExpNow, catStatus.loveExpMax );
+				SimpleModel model = catObj.transform.FindChild( "Live2DModel" ).GetComponent<SimpleModel> ();
+				model.setLoveStatus( catStatus.loveLv, catStatus.loveExpNow, catStatus.loveExpMax );
 
 				if ( LoadDataBase<DressUpData>.Instance.startVoiceID != 0 ) {
-					script.setStartCallback ( ()=>{
+					model.setStartCallback ( ()=>{
 						L2DMotionConst mType = L2DMotionConst.FACE;
 						if ( LoadDataBase<DressUpData>.Instance.dressID == 10010 ) mType = L2DMotionConst.BREAST; 
-						script.playVoice( LoadDataBase<DressUpData>.Instance.startVoiceID, mType, LoadDataBase<DressUpData>.Instance.startSerif );
+						model.playVoice( LoadDataBase<DressUpData>.Instance.startVoiceID, mType, LoadDataBase<DressUpData>.Instance.startSerif );
 					} );
 				}
 			}

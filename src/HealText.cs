@@ -9,15 +9,15 @@ public class HealText : MonoBehaviour {
 	}
 
 	static public GameObject Instantiate(GameObject prefab, Vector3 pos, string healVal) {
-		GameObject obj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
-		HealText objComp = obj.transform.gameObject.GetComponent<HealText>();
-		objComp.setHealVal (healVal);
-		return obj;
+		GameObject healTextObj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+		HealText healText = healTextObj.transform.gameObject.GetComponent<HealText>();
+		healText.setHealVal (healVal);
+		return healTextObj;
 	}
 
 	void Start() {
-		UILabel val = labelPrefab.transform.FindChild("Label").GetComponent<UILabel>();
-		val.text = "+" + _healVal;
+		UILabel healLabel = labelPrefab.transform.FindChild("Label").GetComponent<UILabel>();
+		healLabel.text = "+" + _healVal;
 
 		GameObject panelObj = GameObject.Find("Panel");
 		Vector3 panelPos = panelObj.transform.InverseTransformPoint(transform.position);

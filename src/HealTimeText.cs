@@ -12,10 +12,10 @@ public class HealTimeText : MonoBehaviour {
 	}
 	
 	static public GameObject Instantiate(GameObject prefab, Vector3 pos, int timeVal) {
-		GameObject obj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
-		HealTimeText objComp = obj.transform.gameObject.GetComponent<HealTimeText>();
-		objComp.setTimeVal (timeVal);
-		return obj;
+		GameObject healTimeTextObj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+		HealTimeText healTimeText = healTimeTextObj.transform.gameObject.GetComponent<HealTimeText>();
+		healTimeText.setTimeVal (timeVal);
+		return healTimeTextObj;
 	}
 	
 	void Start() {

@@ -7,8 +7,8 @@ public class HomeBg : MonoBehaviour {
 		sRenderer = GetComponent<SpriteRenderer>();
 		TaskAsset task = new TaskAsset();
 		task.add(new VoidCallback(delegate {
-			Util.getHomeBgSprite(LoadDataBase<HomeData>.Instance.backGroundData.BgSpriteId, (obj) => {
-				sRenderer.sprite = obj;
+			Util.getHomeBgSprite(LoadDataBase<HomeData>.Instance.backGroundData.BgSpriteId, (sprite) => {
+				sRenderer.sprite = sprite;
 				task.delete();
             });
         }));

@@ -30,8 +30,8 @@ public class HomeCatSelectShortCutMenu : MonoBehaviour {
 			DBResult d = new DBResult(i as IDictionary<string, object>);  
 			return d.getValue<int>("cat_id") == selectCatId;
 		});
-		DBResult orch_value = new DBResult (current as IDictionary<string, object>);
-		houseCatToggle.SetCatStatus (selectCatId,orch_value.getValue<int> ("cat_love_lv"),orch_value.getValue<int> ("house_cat_love_lv"));
+		DBResult currentCat = new DBResult (current as IDictionary<string, object>);
+		houseCatToggle.SetCatStatus (selectCatId,currentCat.getValue<int> ("cat_love_lv"),currentCat.getValue<int> ("house_cat_love_lv"));
 	}
 
 	public static HomeCatSelectShortCutMenu catSelectPopup(GameObject dialogPrefab ,int catId ,string catName) {

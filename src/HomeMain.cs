@@ -62,11 +62,11 @@ public class HomeMain : SceneBase {
 			SpriteRenderer sRenderer = spot.GetComponent<SpriteRenderer>();
 			PutFoodData food = homeData.foodData.FirstOrDefault(i => i.placeId == place.placeId);
 			if (food != null && food.itemId > 0) {
-				Util.getFoodSprite((obj) => { sRenderer.sprite = obj; }, food.itemId, Util.getFoodStep(food.foodAmount, food.foodMaxAmount));
+				Util.getFoodSprite((sprite) => { sRenderer.sprite = sprite; }, food.itemId, Util.getFoodStep(food.foodAmount, food.foodMaxAmount));
 			}
 			PutAccessoryData accessory = homeData.accessoryData.FirstOrDefault(i => i.placeId == place.placeId);
 			if (accessory != null) {
-				Util.getAccessorySprite(accessory.accessory_id, (obj) => { sRenderer.sprite = obj; }, "m");
+				Util.getAccessorySprite(accessory.accessory_id, (sprite) => { sRenderer.sprite = sprite; }, "m");
 			}
 		}
 

@@ -166,7 +166,7 @@ public class InviteCodeMain : MonoBehaviour {
 		param ["campaign_name"] = string.Empty;
 		param ["invite_code"] = SceneBase.userID; 
 		param ["version"] = "112"; 
-		OnSuccess callback = () => Debug.Log("SendLogData:Success");
-		OnError callback2 = (errorCode, errorMsg) => Debug.Log("SendLogData:Error_ErrorCode:" + errorCode + "_ErrorMsg:" + errorMsg);
+		OnSuccess successCallback = () => Debug.Log("SendLogData:Success");
+		OnError errorCallback = (errorCode, errorMsg) => Debug.Log("SendLogData:Error_ErrorCode:" + errorCode + "_ErrorMsg:" + errorMsg);
 	}
 }

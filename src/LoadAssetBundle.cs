@@ -83,10 +83,10 @@ public class LoadAssetBundle : MonoBehaviour {
 			}
 			bundles[index] = www.assetBundle;
 		}
-		Object obj = string.IsNullOrEmpty(name) ? bundles[index] : bundles[index].LoadAsset(name, assetType);
+		Object asset = string.IsNullOrEmpty(name) ? bundles[index] : bundles[index].LoadAsset(name, assetType);
 		if (!cache && !loaded) {
 			unload(index);
 		}
-		func(obj);
+		func(asset);
 	}
 }

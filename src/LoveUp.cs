@@ -9,11 +9,11 @@ public class LoveUp : MonoBehaviour {
 	private string upVal;
 
 	public static GameObject Instantiate(GameObject prefab, Vector3 screenPos, string upVal) {
-		GameObject obj = UnityEngine.Object.Instantiate(prefab) as GameObject;
-		LoveUp loveUp = obj.GetComponent<LoveUp>();
+		GameObject loveUpObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		LoveUp loveUp = loveUpObject.GetComponent<LoveUp>();
 		loveUp.screenPos = screenPos;
 		loveUp.upVal = upVal;
-		return obj;
+		return loveUpObject;
 	}
 
 	void Start() {

@@ -32,15 +32,15 @@ public class MediaPlayer : MonoBehaviour {
         
         mediaPlayerCtrl.SetVolume (volume);
         
-        float nGetDuration = (float)maxDuration / 1000.0f;
+        float durationSec = (float)maxDuration / 1000.0f;
         
-        if (currentDuration < nGetDuration) {
+        if (currentDuration < durationSec) {
             
             currentDuration += Time.deltaTime;
             
-            if (currentDuration >= nGetDuration) {
+            if (currentDuration >= durationSec) {
                 
-                currentDuration = nGetDuration;
+                currentDuration = durationSec;
                 isEnd = true;
             }
             

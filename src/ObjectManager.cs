@@ -25,11 +25,11 @@ public class ObjectManager
         if (!_objectList.ContainsKey(path))
         {
             Type assetType = (objName.EndsWith(".moc") || objName.EndsWith(".mtn")) ? typeof(TextAsset) : typeof(Texture2D);
-            SceneBase.loadAssetbundle.loadAsset(type, path, assetType, false, (obj) => {
-                if (obj != null)
+            SceneBase.loadAssetbundle.loadAsset(type, path, assetType, false, (asset) => {
+                if (asset != null)
                 {
-                    _objectList[path] = obj;
-                    func(obj);
+                    _objectList[path] = asset;
+                    func(asset);
                 }
             });
             return;

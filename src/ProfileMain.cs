@@ -104,8 +104,8 @@ public class ProfileMain : MonoBehaviour {
 				profilePopup = profileDialog.gameObject;
 			} else {
 
-				var popup2 = LiliyaAnnounceDialog.Popup(annoucePopupPrefab, "プロフを設定するにゃ", messageText, DialogPopup.Type.OK, LiliyaAnnounceDialog.LiliyaPose.Sad);
-				profilePopup = popup2.gameObject;
+				var popup = LiliyaAnnounceDialog.Popup(annoucePopupPrefab, "プロフを設定するにゃ", messageText, DialogPopup.Type.OK, LiliyaAnnounceDialog.LiliyaPose.Sad);
+				profilePopup = popup.gameObject;
 			}
 
 			var profileZ = profilePopup.transform.localPosition;

@@ -37,8 +37,8 @@ public class RefillFoodDialog : MonoBehaviour
         if (isInitialSlectItem)
         {
             ///初期アイテムのゲージの場合、表示データを更新する
-            var hideFoodData = LoadDataBase<HomeData>.Instance.foodData.Where(i => i.placeId == this.targetPlaceId).First();
-            this.transform.FindDeepChild("gaugeRate").localScale = new Vector3(hideFoodData.foodRate, 1f, 1f);
+            var targetFoodData = LoadDataBase<HomeData>.Instance.foodData.Where(i => i.placeId == this.targetPlaceId).First();
+            this.transform.FindDeepChild("gaugeRate").localScale = new Vector3(targetFoodData.foodRate, 1f, 1f);
         }
 
 

@@ -31,9 +31,9 @@ public class SceneBase : MonoBehaviour {
 		}
 		dbAccessor = GetComponent<DBAccessor>();
 		if (loadAssetbundle == null) {
-			GameObject obj = new GameObject("LoadAssetBundle");
-			DontDestroyOnLoad(obj);
-			loadAssetbundle = obj.AddComponent<LoadAssetBundle>();
+			GameObject loaderObject = new GameObject("LoadAssetBundle");
+			DontDestroyOnLoad(loaderObject);
+			loadAssetbundle = loaderObject.AddComponent<LoadAssetBundle>();
 		}
 	}
 

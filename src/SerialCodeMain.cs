@@ -47,7 +47,7 @@ public class SerialCodeMain : MonoBehaviour
 	private void SendInputSerialCode(string serialCode, Action<bool, string> callback)
 	{
 		NowLoading.setVisible(true);
-		Hashtable hashtable = new Hashtable
+		Hashtable param = new Hashtable
 		{
 			{
 				"uniqueID",
@@ -58,12 +58,12 @@ public class SerialCodeMain : MonoBehaviour
 				serialCode
 			}
 		};
-		SceneBase.dbAccessor.loadStart("sendSerialCode", "SerialCode", hashtable, delegate(DBResult res)
+		SceneBase.dbAccessor.loadStart("sendSerialCode", "SerialCode", param, delegate(DBResult res)
 		{
-			bool value = res.getNestResult("result").getValue<bool>("success", false);
-			string value2 = res.getNestResult("result").getValue<string>("message", null);
+			bool success = res.getNestResult("result").getValue<bool>("success", false);
+			string message = res.getNestResult("result").getValue<string>("message", null);
 			NowLoading.setVisible(false);
-			callback(value, value2);
+			callback(success, message);
 		}, false, false);
 	}
 }

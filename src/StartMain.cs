@@ -19,9 +19,9 @@ public class StartMain : MonoBehaviour
 	}
 
 	public static void popup(StartMain prefab, string defaultName=""){
-		GameObject Obj = Instantiate(prefab.gameObject) as GameObject;
-		var data=Obj.GetComponent<StartMain>();
-		data.init(defaultName);
+		GameObject startObj = Instantiate(prefab.gameObject) as GameObject;
+		var startMain=startObj.GetComponent<StartMain>();
+		startMain.init(defaultName);
 	}
 
 	void toWindowAgreement()
@@ -46,8 +46,8 @@ public class StartMain : MonoBehaviour
 	public void onWindowAgreementAgree()
 	{
 		//プロフィール入力へ
-		GameObject Obj = Instantiate(profileMainPrefab) as GameObject;
-		ProfileMain profileMainScr = Obj.GetComponent<ProfileMain>();
+		GameObject profileMainObj = Instantiate(profileMainPrefab) as GameObject;
+		ProfileMain profileMainScr = profileMainObj.GetComponent<ProfileMain>();
 		profileMainScr.IsUserCreateIfNotExist = true;
 
 		// プロフィール入力完了したら家に飛ぶ

@@ -112,8 +112,8 @@ public class SwipeAngleLimitter : MonoBehaviour
 	{
 		//0除算回避
         limitMovement = Vector2.one * 1e-05f;
-		var apfterMousePos = Input.mousePosition;
-		Vector3 dir = (apfterMousePos -_preMousePos).normalized;
+		var afterMousePos = Input.mousePosition;
+		Vector3 dir = (afterMousePos -_preMousePos).normalized;
 
 		//コントロール方向取る
 		if (cachedMovement != UIScrollView.Movement.Vertical)

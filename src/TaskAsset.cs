@@ -12,8 +12,8 @@ public class TaskAsset {
 
 	// AssetBundleを読む処理を追加(fileNameが空ならバンドルごと)
 	public void addLoadTask(LoadAssetBundle.AssetBundleType type, string fileName, Action<Object> func) {
-		add(() => SceneBase.loadAssetbundle.loadAsset(type, fileName, (obj) => {
-			func(obj);
+		add(() => SceneBase.loadAssetbundle.loadAsset(type, fileName, (asset) => {
+			func(asset);
 			delete();
 		}));
 	}

@@ -9,9 +9,9 @@ public class TextWindow : MonoBehaviour {
 
 	// time: セリフを話す秒数(閉じるのは呼び出し側がボイスの終わりに行う)
 	public static GameObject Instantiate(GameObject prefab, Vector3 pos, string serif, int time) {
-		GameObject obj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
-		obj.GetComponent<TextWindow>().serif = (serif ?? string.Empty).Replace("\\n", "\n");
-		return obj;
+		GameObject windowObject = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+		windowObject.GetComponent<TextWindow>().serif = (serif ?? string.Empty).Replace("\\n", "\n");
+		return windowObject;
 	}
 
 	void Start() {

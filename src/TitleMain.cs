@@ -27,8 +27,8 @@ public class TitleMain : SceneBase {
 		base.Awake();
 		if (GameObject.Find("Noah") == null)
 		{
-			GameObject Obj = Instantiate(noahPrefab) as GameObject;
-			Obj.name="Noah";
+			GameObject noahObj = Instantiate(noahPrefab) as GameObject;
+			noahObj.name="Noah";
 		}
 	}
 

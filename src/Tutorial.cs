@@ -144,7 +144,7 @@ public class Tutorial : MonoBehaviour {
 		Vector3 screenPos = Vector3.zero;
 		Vector3 position = Vector3.zero;
 
-		GameObject home = null;
+		GameObject target = null;
 		arrow = null;
 		finger = null;
 
@@ -168,10 +168,10 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "メニュー内の\nアクセ背景ボタンを押すのにゃ！", "ごはん", () => {
 			}, null, DialogPopup.Type.OK);
 
-			home = GameObject.Find("menuWindow(Clone)");
-			if(home != null) {
+			target = GameObject.Find("menuWindow(Clone)");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(160f, -248f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 			}
 			break;
 		case TutorialState.SELECT_FOOD:
@@ -180,10 +180,10 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "にゃんこは「かつおぶし」が\n大好きにゃ！\n\n普通の「かつおぶし」は\nいくつでも使えるのにゃ", "ごはん", () => {
 			}, null, DialogPopup.Type.OK);
 			
-			home = GameObject.Find("accessoryScrollItemFood001");
-			if(home != null) {
+			target = GameObject.Find("accessoryScrollItemFood001");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), new Quaternion(0f, 0f, 180f, 1f)) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localPosition = new Vector3(200f, -15f);
 			}
 			break;
@@ -209,10 +209,10 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "メニュー内の\nかいものボタンを押すのにゃ！", "アクセサリ", () => {
 			}, null, DialogPopup.Type.OK);
 
-			home = GameObject.Find("menuWindow(Clone)");
-			if(home != null) {
+			target = GameObject.Find("menuWindow(Clone)");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(290f, -248f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 			}
 			break;
 		case TutorialState.SELECT_BUY_ACCESSORY:
@@ -221,20 +221,20 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "「リボン」を買うのにゃ！", "アクセサリ", () => {
 			}, null, DialogPopup.Type.OK);
 			
-			home = GameObject.Find("ShopScrollAccessory001");
-			if(home != null) {
+			target = GameObject.Find("ShopScrollAccessory001");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), new Quaternion(0f, 0f, 180f, 1f)) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localPosition = new Vector3(200f, -15f);
 			}
 			break;
 		case TutorialState.BUY_COMFIRM_ACCESSORY:
 			Util.setEnableColiderName("buttonYes");
 			
-			home = GameObject.Find("shopConfirmDialog(Clone)");
-			if(home != null) {
+			target = GameObject.Find("shopConfirmDialog(Clone)");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localPosition = new Vector3(-10f, -170f);
 			}
 			break;
@@ -253,10 +253,10 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "メニュー内のアクセ背景ボタンを押すのにゃ！", "アクセサリ", () => {
 			}, null, DialogPopup.Type.OK);
 			
-			home = GameObject.Find("menuWindow(Clone)");
-			if(home != null) {
+			target = GameObject.Find("menuWindow(Clone)");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(160f, -248f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 			}
 			break;
 		case TutorialState.SELECT_PUT_ACCESSORY:
@@ -264,10 +264,10 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "「アクセサリ」によって\n遊びに来るにゃんこが変わるにゃ！", "アクセサリ", () => {
 			}, null, DialogPopup.Type.OK);
 			
-			home = GameObject.Find("accessoryScrollItemAccessory001");
-			if(home != null) {
+			target = GameObject.Find("accessoryScrollItemAccessory001");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), new Quaternion(0f, 0f, 180f, 1f)) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localPosition = new Vector3(200f, -15f);
 			}
 			break;
@@ -292,9 +292,9 @@ public class Tutorial : MonoBehaviour {
 			}, null, DialogPopup.Type.OK);
 			
 			//指
-			home = GameObject.Find("catHome(Clone)");
-			if(home != null) {
-				pos = home.transform.position;
+			target = GameObject.Find("catHome(Clone)");
+			if(target != null) {
+				pos = target.transform.position;
 			}
 			screenPos = Camera.main.WorldToScreenPoint(pos);
 			position = SceneBase.NGUICamera.ScreenToWorldPoint(screenPos);
@@ -317,10 +317,10 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "メニュー内の\nかいものボタンを押すのにゃ！", "衣装", () => {
 			}, null, DialogPopup.Type.OK);
 
-			home = GameObject.Find("menuWindow(Clone)");
-			if(home != null) {
+			target = GameObject.Find("menuWindow(Clone)");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(290f, -248f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 			}
 			break;
 		case TutorialState.SELECT_BUY_DRESS:
@@ -328,20 +328,20 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "「いつもの服」を買うのにゃ！\nこの衣装は特別に無料なのにゃ！", "衣装", () => {
 			}, null, DialogPopup.Type.OK);
 			
-			home = GameObject.Find("ShopScrollDress001");
-			if(home != null) {
+			target = GameObject.Find("ShopScrollDress001");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), new Quaternion(0f, 0f, 180f, 1f)) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localPosition = new Vector3(200f, -15f);
 			}
 			break;
 		case TutorialState.BUY_COMFIRM_DRESS:
 			Util.setEnableColiderName("buttonYes");
 			
-			home = GameObject.Find("itemConfirmDialog(Clone)");
-			if(home != null) {
+			target = GameObject.Find("itemConfirmDialog(Clone)");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localPosition = new Vector3(-10f, -170f);
 			}
 			break;
@@ -358,10 +358,10 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "メニュー内の\nきせかえボタンを押すのにゃ！", "衣装", () => {
 			}, null, DialogPopup.Type.OK);
 			
-			home = GameObject.Find("menuWindow(Clone)");
-			if(home != null) {
+			target = GameObject.Find("menuWindow(Clone)");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(160f, -370f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 			}
 			break;
 		case TutorialState.SELECT_DRESSUP_CAT:			
@@ -369,9 +369,9 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "リーリヤちゃんをタップするにゃ！", "衣装", () => {
 			}, null, DialogPopup.Type.OK);
 			
-			home = GameObject.Find("catHome(Clone)");
-			if(home != null) {
-				pos = home.transform.position;
+			target = GameObject.Find("catHome(Clone)");
+			if(target != null) {
+				pos = target.transform.position;
 			}
 			screenPos = Camera.main.WorldToScreenPoint(pos);
 			position = SceneBase.NGUICamera.ScreenToWorldPoint(screenPos);
@@ -385,20 +385,20 @@ public class Tutorial : MonoBehaviour {
 			Util.setEnableColiderName("ScrollDress001");			
 			DialogPopup.popup(dialogPrefab, "「いつもの服」を選ぶにゃ！", "衣装", () => {
 			}, null, DialogPopup.Type.OK);
-			home = GameObject.Find("ScrollDress001");
-			if(home != null) {
+			target = GameObject.Find("ScrollDress001");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), new Quaternion(0f, 0f, 180f, 1f)) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localPosition = new Vector3(200f, -15f);
 			}
 			break;
 		case TutorialState.USE_DRESS_CONFIRM:
 			Util.setEnableColiderName("buttonYes");
 			
-			home = GameObject.Find("confirmDressDialog(Clone)");
-			if(home != null) {
+			target = GameObject.Find("confirmDressDialog(Clone)");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localPosition = new Vector3(-10f, -170f);
 			}
 			break;
@@ -468,9 +468,9 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "リーリヤちゃんをタップするにゃ！", "家猫", () => {
 			}, null, DialogPopup.Type.OK);
 			
-			home = GameObject.Find("catHome(Clone)");
-			if(home != null) {
-				pos = home.transform.position;
+			target = GameObject.Find("catHome(Clone)");
+			if(target != null) {
+				pos = target.transform.position;
 			}
 			screenPos = Camera.main.WorldToScreenPoint(pos);
 			position = SceneBase.NGUICamera.ScreenToWorldPoint(screenPos);
@@ -487,21 +487,21 @@ public class Tutorial : MonoBehaviour {
 			DialogPopup.popup(dialogPrefab, "家猫ボタンを押すにゃ！", "家猫", () => {
 			}, null, DialogPopup.Type.OK);
 			
-			home = GameObject.Find("buttonHouseCat");
-			if(home != null) {
+			target = GameObject.Find("buttonHouseCat");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localScale = new Vector3(1f, 1f);
-				arrow.transform.localPosition = new Vector3(home.transform.localPosition.x - 220f, home.transform.localPosition.y - 15f);
+				arrow.transform.localPosition = new Vector3(target.transform.localPosition.x - 220f, target.transform.localPosition.y - 15f);
 			}
 			break;
 		case TutorialState.HOMECAT_FINISH:
 			Util.setEnableColiderName("buttonYes");
 			
-			home = GameObject.Find("liliyaAnnounceDialog(Clone)");
-			if(home != null) {
+			target = GameObject.Find("liliyaAnnounceDialog(Clone)");
+			if(target != null) {
 				arrow = Object.Instantiate(arrowPrefab, new Vector3(0f, 0f), Quaternion.identity) as GameObject;
-				arrow.transform.SetParent(home.transform);
+				arrow.transform.SetParent(target.transform);
 				arrow.transform.localScale = new Vector3(1f, 1f);
 				arrow.transform.localPosition = new Vector3(-88f, -138f);
 			}

@@ -83,8 +83,8 @@ public class UserCatNameInputWindow : MonoBehaviour
 				if (success)
 				{
 					// 確認画面の表示
-					GameObject obj = GameObject.Instantiate( this.confirmPopupPrefab ) as GameObject;
-					UserCatNameInputConfirmWindow inputConfirm = obj.GetComponent<UserCatNameInputConfirmWindow>();
+					GameObject confirmWindow = GameObject.Instantiate( this.confirmPopupPrefab ) as GameObject;
+					UserCatNameInputConfirmWindow inputConfirm = confirmWindow.GetComponent<UserCatNameInputConfirmWindow>();
 					
 					inputConfirm.CatId = this.catId;
 					inputConfirm.UserCatName = this.userCatName.value;

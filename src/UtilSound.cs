@@ -88,9 +88,9 @@ public class UtilSound {
 		}
 		int ver = (charaID <= Environment.VER1_BUNDLE_CHARA_ID) ? 1 : (charaID <= Environment.VER2_BUNDLE_CHARA_ID) ? 2 : 3;
 		var type = LoadAssetBundle.AssetBundleType.ASSETBUNDLE_VER1_VOICE + (ver - 1);
-		SceneBase.loadAssetbundle.loadAsset(type, "voice_" + charaID.fillZero(5) + "_" + voiceID.fillZero(5), typeof(AudioClip), true, (obj) => {
+		SceneBase.loadAssetbundle.loadAsset(type, "voice_" + charaID.fillZero(5) + "_" + voiceID.fillZero(5), typeof(AudioClip), true, (asset) => {
 			source.Stop();
-			source.clip = obj as AudioClip;
+			source.clip = asset as AudioClip;
 			source.loop = loop;
 			source.Play();
 		});
