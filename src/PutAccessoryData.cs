@@ -14,7 +14,7 @@ public class PutAccessoryData : DB_DATA_ACCESSORY
     public PutAccessoryData(object obj) : base(obj)
     {
         //設置中アクセサリ
-        Dictionary<string, object> i = (Dictionary<string, object>)obj;
-        placeId = toInt(i["place_id"]);
+        Dictionary<string, object> data = (Dictionary<string, object>)obj;
+        placeId = toInt(data["place_id"]);
     }
 }

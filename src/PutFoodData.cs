@@ -32,11 +32,11 @@ public class PutFoodData : DATABASE {
     public float foodRate { get { return Mathf.Clamp01((float)foodAmount / (float)foodMaxAmount); } }
 
 	public PutFoodData( object obj ) {
-		System.Collections.Generic.Dictionary<string,object> i = (System.Collections.Generic.Dictionary<string,object>)obj;
-		placeId		= toInt( i["place_id"] );
-		itemId		= toInt( i["item_id"] );
-		itemName	= toString( i["item_name"] );
-		foodAmount	= toInt( i["food_amount"] );
-		foodMaxAmount = toInt( i["food_max_amount"] );
+		System.Collections.Generic.Dictionary<string,object> data = (System.Collections.Generic.Dictionary<string,object>)obj;
+		placeId		= toInt( data["place_id"] );
+		itemId		= toInt( data["item_id"] );
+		itemName	= toString( data["item_name"] );
+		foodAmount	= toInt( data["food_amount"] );
+		foodMaxAmount = toInt( data["food_max_amount"] );
 	}
 }
